@@ -1,0 +1,7 @@
+namespace EnhancedUI.EnhancedScroller
+{
+	/// <summary>
+	/// Called with the cell view whose visibility changed; no visibility flag is passed.
+	/// </summary>
+	public delegate void CellViewVisibilityChangedDelegate (EnhancedScrollerCellView cellView);
+}

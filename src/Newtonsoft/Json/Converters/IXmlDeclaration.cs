@@ -1,0 +1,14 @@
+using System;
+
+namespace Newtonsoft.Json.Converters
+{
+    /// <summary>
+    /// Version is read-only, while Encoding and Standalone can both be changed.
+    /// </summary>
+    internal interface IXmlDeclaration : IXmlNode
+    {
+        string Version { get; }
+        string Encoding { get; set; }
+        string Standalone { get; set; }
+    }
+}

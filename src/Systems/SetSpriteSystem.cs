@@ -1,0 +1,33 @@
+using System.Collections.Generic;
+using Entitas;
+using UnityEngine;
+
+namespace Systems {
+
+	public class SetSpriteSystem : IReactiveSystem, IReactiveExecuteSystem {
+
+        public TriggerOnEvent trigger { get { return Matcher.AllOf(CoreMatcher.View, CoreMatcher.Sprite).OnEntityAdded(); } }
+
+		public void Execute (List<Entity> entities) {
+
+            SpriteRenderer spriteRenderer;
+			foreach (var e in entities) {
+
+				spriteRenderer = e.view.controller.GetSpriteRenderer();
+                // Without a SpriteRenderer, neither the sprite nor the collider is set.
+                if (spriteRenderer != null)
+                {
+                    spriteRenderer.sprite = e.sprite.data;
+
+                    BoxCollider2D col = e.view.controller.GetGameObject().GetComponent<BoxCollider2D>();
+                    if (col != null)
+                    {
+                        // Renderer bounds are in world space, so they include the transform's
+                        // scale as it is now, before SpriteFitBoxSystem rescales it.
+                        col.size = spriteRenderer.bounds.size;
+                    }
+                }
+			}
+		}
+	}
+}
