@@ -45,8 +45,16 @@ public class AdmobPlugin : MonoBehaviour
         // The banner needs this setup first, so reach the plugin through Instance rather than a
         // direct reference.
         ad.initAdmob("YOUR_ADMOB_AD_UNIT_ID", "");
+        ad.loadInterstitial();
+        LoadVideoAdmob();
 
         Debug.Log("admob inited -------------");
+    }
+
+    public void ShowFullAd()
+    {
+        ad.showInterstitial();
+        ad.loadInterstitial();
     }
 
     public void ShowBannerBot()

@@ -20,12 +20,16 @@ public class OnlineGameManager : Singleton<OnlineGameManager>, IChessClient
 
     void Awake()
     {
+        chessClient = gameObject.AddComponent<LiteNetClient>();
+        chessClient.SetResponseHandler(new ResponseHandler());
+        logger = Singleton<ClientDI>.Instance.logger;
     }
 
 
     public void StartConnect()
     {
         Debug.Log("Device ID: " + SystemInfo.deviceUniqueIdentifier);   
+        ConnectServer(serverAddress, serverPort);
     }
 
 	public bool IsReadyLogin()
@@ -117,7 +121,7 @@ public class OnlineGameManager : Singleton<OnlineGameManager>, IChessClient
     //##Network Connect/Disconnect
     public void ConnectServer(string serverIP, int serverPort)
     {
-        
+        chessClient.ConnectServer(serverIP, serverPort);
     }
 
     public void Reconnect()

@@ -25,7 +25,7 @@ public class PuzzleScrollController : MonoBehaviour, IEnhancedScrollerDelegate
 	private int curGroupdId;
 
 	private LiteDatabase db;
-	private LiteCollection<PuzzleState> states;
+	private ILiteCollection<PuzzleState> states;
 	private List<bool> listStates;
 
 	// Use this for initialization

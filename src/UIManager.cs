@@ -85,7 +85,7 @@ public class UIManager : Singleton<UIManager> {
 		HomeObj.SetActive(true);
 		Singleton<GameManager>.Instance.StopIfCould();
 		Singleton<SoundManager>.Instance.PlayMusic(Singleton<SoundManager>.Instance.sounds.bgMusic, true);
-		AdmobController.Instance().ShowFullAd();
+		AdmobPlugin.Instance().ShowFullAd();
 	}
 	//----------End Show Home-------------
 
@@ -455,7 +455,7 @@ public class UIManager : Singleton<UIManager> {
 	}
 
 	public void ShowPopupEnemyQuit() {
-		AdmobController.Instance().ShowFullAd();
+		AdmobPlugin.Instance().ShowFullAd();
 		HideOldPopupIfExits();
 		Singleton<GameManager>.Instance.PauseIfCould();
 		curPopupObj = PopupYesNoObj;
@@ -470,7 +470,7 @@ public class UIManager : Singleton<UIManager> {
 	}
 
 	public void ShowPopupNewGame(string result) {
-		AdmobController.Instance().ShowFullAd();
+		AdmobPlugin.Instance().ShowFullAd();
 		HideOldPopupIfExits();
 		Singleton<GameManager>.Instance.PauseIfCould();
 		curPopupObj = PopupYesNoObj;
@@ -530,7 +530,7 @@ public class UIManager : Singleton<UIManager> {
 	}
 
 	public void ShowPopupConfirmPuzzleWin() {
-		AdmobController.Instance().ShowFullAd();
+		AdmobPlugin.Instance().ShowFullAd();
 		HideOldPopupIfExits();
 		curPopupObj = PopupYesNoObj;
 		ShowCurrentPopup();

@@ -1,5 +1,6 @@
 using System.Net.Sockets;
 using UnityEngine;
+using Server.Protocols;
 
 namespace Client.Services
 {

@@ -1,3 +1,5 @@
+using Server.Protocols;
+
 namespace Client.Services
 {
 	/// <summary>
