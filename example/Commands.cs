@@ -77,6 +77,8 @@ namespace Host
 						steps.Enqueue(() => EngineHost.PointerDown(p));
 						steps.Enqueue(() => { });
 						steps.Enqueue(() => EngineHost.PointerUp(p));
+						// Mouse messages come after Update here, so views made on the touch (marks) are built a frame later.
+						steps.Enqueue(() => { });
 						break;
 					case "drag":
 						Drag(Cell(w[1], w[2]), Cell(w[3], w[4]));

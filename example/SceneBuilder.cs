@@ -63,8 +63,9 @@ namespace Host
 			AssetsManager.ChessSet[] sets = new AssetsManager.ChessSet[3];
 			for (int i = 0; i < sets.Length; i++) {
 				sets[i] = new AssetsManager.ChessSet();
-				sets[i].red = Pieces(false);
-				sets[i].black = Pieces(true);
+				// Set 0's pieces are named by their letter alone, set i's by the letter and i.
+				sets[i].red = Pieces(false, i == 0 ? "" : i.ToString());
+				sets[i].black = Pieces(true, i == 0 ? "" : i.ToString());
 			}
 			Sprite[] avatars = Sprites("avatar", 6);
 
@@ -365,12 +366,12 @@ namespace Host
 			return cell;
 		}
 
-		static AssetsManager.ChessPiece Pieces(bool black)
+		static AssetsManager.ChessPiece Pieces(bool black, string set)
 		{
 			AssetsManager.ChessPiece p = new AssetsManager.ChessPiece();
 			for (int i = 0; i < pieceFields.Length; i++) {
 				string letter = pieceLetters[i].ToString();
-				typeof(AssetsManager.ChessPiece).GetField(pieceFields[i]).SetValue(p, Art(black ? letter.ToLower() : letter));
+				typeof(AssetsManager.ChessPiece).GetField(pieceFields[i]).SetValue(p, Art((black ? letter.ToLower() : letter) + set));
 			}
 			return p;
 		}

@@ -9,6 +9,7 @@
 //   legend ...                   one line naming those characters
 //   mark move|select|last R,C ...  every cell holding that mark, covered or not (only marks shown)
 //   boardtex NAME                the board's texture
+//   pieceset N ...               the piece sets (0, 1, 2) of the pieces drawn on the grid
 //   cover PopupBg                a popup's background is up: what is listed before it is covered
 //                                (`click` reaches only the buttons listed after it)
 //   text NAME: TEXT              each shown Text (line breaks as \n); `text NAME [alpha 0.70]: TEXT`
@@ -70,6 +71,7 @@ namespace Host
 			float[,] pieceZ = new float[12, 9];
 			SortedSet<string>[] marks = { new SortedSet<string>(), new SortedSet<string>(), new SortedSet<string>() };
 			string markChars = "*+:";
+			SortedSet<string> pieceSets = new SortedSet<string>();
 			for (int r = 0; r < 12; r++) {
 				for (int c = 0; c < 9; c++) {
 					cells[r, c] = '.';
@@ -98,7 +100,9 @@ namespace Host
 					}
 				}
 				else {
-					char letter = name.Length == 1 && Pieces.IndexOf(name[0]) >= 0 ? name[0] : '?';
+					bool piece = name.Length > 0 && Pieces.IndexOf(name[0]) >= 0 && (name.Length == 1 || char.IsDigit(name[1]));
+					char letter = piece ? name[0] : '?';
+					if (piece) pieceSets.Add(name.Length == 1 ? "0" : name.Substring(1));
 					// Two pieces on one cell (one dragged over another): the nearer the camera shows.
 					if (Pieces.IndexOf(cells[row, col]) < 0 || w.z < pieceZ[row, col]) {
 						cells[row, col] = letter;
@@ -122,6 +126,9 @@ namespace Host
 			}
 			if (scene.gameBoard != null && scene.gameBoard.material != null && scene.gameBoard.material.mainTexture != null) {
 				lines.Add("boardtex " + scene.gameBoard.material.mainTexture.name);
+			}
+			if (pieceSets.Count > 0) {
+				lines.Add("pieceset " + string.Join(" ", pieceSets));
 			}
 		}
 

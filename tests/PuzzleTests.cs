@@ -9,6 +9,8 @@ using Xunit;
 
 namespace Tests
 {
+    // Shares the engine stand-in's objects and the data folder with ServicesTests, so the two never run at once.
+    [Collection("engine")]
     public class PuzzleTests
     {
         // TestCipher's steps: characters, key from the keys, random message, encode, pad, decode.

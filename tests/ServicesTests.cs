@@ -7,6 +7,8 @@ using Xunit;
 
 namespace Tests
 {
+	// Shares the engine stand-in's objects and the data folder with PuzzleTests, so the two never run at once.
+	[Collection("engine")]
 	public class ServicesTests
 	{
 		// A fresh --data folder, as the host sets it.

@@ -93,9 +93,6 @@ namespace Server
 			int conn = msg.connectionId;
 			if (waiting == conn)
 				waiting = -1;
-			int other;
-			if (opponents.TryGetValue(conn, out other))
-				net.SendTo(other, MsgCode.Quit, new EmptyMessage());
 			EndMatch(conn);
 			logins.Remove(conn);
 		}

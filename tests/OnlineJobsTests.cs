@@ -1,0 +1,94 @@
+using System;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
+using Server;
+using Xunit;
+
+namespace Tests
+{
+	public class OnlineJobsTests
+	{
+		static int Count(string text, string part)
+		{
+			return Regex.Matches(text, Regex.Escape(part)).Count;
+		}
+
+		// Job 8: two clients match (one flipped), red's first move reaches the other board, and A
+		// surrenders ("Thoát trận này?" -> Có): B is told.
+		[Fact]
+		public void TwoClientsMatchMoveAndSurrender()
+		{
+			GameServer server = GameServer.Start(0);
+			try {
+				string args = "--server 127.0.0.1:" + server.Port + " --player ";
+				// Both try red's cannon move: red moves it, black is refused or (once red's move is in) moves its own cannon.
+				string start = "wait 1.5\nclick PlayOnlinePvP\nclick btnStartMatching\nwait 4\ntap 8 1\ntap 6 1\nwait 1.5\nshow\n";
+				Task<HostRunner.Result> a = Task.Run(() => HostRunner.Run(start + "click QuitGame\nshow\nclick Có\nwait 1\n", args + "A"));
+				Task<HostRunner.Result> b = Task.Run(() => HostRunner.Run(start + "wait 4\nshow\n", args + "B"));
+				string oa = a.Result.stdout, ob = b.Result.stdout;
+				Assert.True(oa.Contains("[music] gameBegin") && ob.Contains("[music] gameBegin"), oa + ob + a.Result.stderr + b.Result.stderr);
+
+				// Black's board is flipped: black at the bottom, and red's cannon arrived at board (5,1), seen as (5,7).
+				bool aBlack = oa.Contains("row 10 rnbakabnr");
+				Assert.NotEqual(aBlack, ob.Contains("row 10 rnbakabnr"));
+				Assert.Contains("row 05 .......C.", aBlack ? oa : ob);
+				Assert.Contains("row 10 RNBAKABNR", aBlack ? ob : oa);
+
+				Assert.Contains("text txtQuestion: Thoát trận này?", oa);
+				Assert.Contains("Surrender Match", a.Result.stderr);
+				Assert.Contains("text txtQuestion: Đối thủ bỏ chạy. Ở lại?", ob);
+				Assert.Contains("client OnEnemyQuit", b.Result.stderr);
+			}
+			finally {
+				server.Stop();
+			}
+		}
+
+		// Job 10: account info of the guest; SMS and in-app refused (gold unchanged); ads +500 twice by
+		// Unity Ads then by AdMob; share +500 three times, then the button is off. Without the
+		// server a store button and PlayOnlinePvP bring "Lỗi kết nối".
+		[Fact]
+		public void AccountStoreAdsAndShare()
+		{
+			GameServer down = GameServer.Start(0);
+			int closed = down.Port;
+			down.Stop();
+			Task<HostRunner.Result> offline = Task.Run(() => HostRunner.Run("click PlayOnlinePvP\nshow\nclick Bỏ\nclick Account\nclick ClickViewAdsForGold\nshow\n",
+				"--server 127.0.0.1:" + closed));
+			GameServer server = GameServer.Start(0);
+			try {
+				string info = "click AccountInfo\nshow\nclick Close\n";
+				string ad = "click ClickViewAdsForGold\nwait 0.3\nanswer ok\n";
+				string share = "click ClickShareFbForGold\nwait 0.3\nanswer ok\n";
+				HostRunner.Result r = HostRunner.Run("wait 1\n" + info + "click Account\nclick ClickBuySMS0\nclick ClickBuyVisaIAP0\nwait 0.5\nclick Close\n" + info
+					+ "click Account\n" + ad + ad + ad + share + share + share + "show\nclick Close\n" + info, "--server 127.0.0.1:" + server.Port);
+				string o = r.stdout;
+				string[] infos = o.Split("[click] AccountInfo");
+				Assert.True(infos.Length == 4, o + r.stderr);
+				foreach (string line in new[] { "text txtUserName: Guest ", "text txtNumWin: 0\n", "text txtNumLose: 0\n", "text txtWinRate: 100 %\n" }) {
+					Assert.Contains(line, infos[1]);
+				}
+				Assert.Contains("text txtGoldInfo: 10000\n", infos[1]);
+				Assert.Contains("SendMessagePlugin.sendMessage(\"XU75COTUONG\"", infos[1]);
+				Assert.Contains("store: purchase cotuong1 refused", r.stderr);
+				Assert.Contains("text txtGoldInfo: 10000\n", infos[2]);
+
+				string store = infos[2];
+				Assert.Equal(2, Count(store, "[ad] Unity Ads rewardedVideo"));
+				Assert.Equal(1, Count(store, "[ad] AdMob rewarded video"));
+				Assert.True(store.IndexOf("[ad] AdMob rewarded") > store.LastIndexOf("[ad] Unity Ads"));
+				Assert.Equal(3, Count(store, "[share] facebook feed"));
+				Assert.Equal(6, Count(store, "[popup] message: Thông báo | Bạn được cộng 500 xu"));
+				Assert.Contains("button ClickShareFbForGold: off", store);
+				Assert.Contains("text txtGoldInfo: 13000\n", infos[3]);
+
+				string off = offline.Result.stdout;
+				Assert.Equal(2, Count(off, "text txtQuestion: Lỗi kết nối"));
+				Assert.DoesNotContain("[ad] Unity Ads", off);
+			}
+			finally {
+				server.Stop();
+			}
+		}
+	}
+}
