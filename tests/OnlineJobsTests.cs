@@ -6,6 +6,8 @@ using Xunit;
 
 namespace Tests
 {
+	// Host runs are real-time games; one at a time keeps their waits true on a loaded machine.
+	[Collection("host")]
 	public class OnlineJobsTests
 	{
 		static int Count(string text, string part)

@@ -2,6 +2,8 @@ using Xunit;
 
 namespace Tests
 {
+	// Host runs are real-time games; one at a time keeps their waits true on a loaded machine.
+	[Collection("host")]
 	public class StartTests
 	{
 		// Job 1: the preloader comes and goes, then the home screen with its buttons, the
