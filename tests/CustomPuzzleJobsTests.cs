@@ -64,7 +64,7 @@ namespace Tests
 			HostRunner.Result r = HostRunner.Run("click PlayCustomPvP\ndrag 11 5 10 4\nclick CustomPlay\n"
 				+ "drag 0 5 1 4\ndrag 0 5 1 3\ndrag 11 1 2 8\ndrag 11 1 6 0\ndrag 11 1 6 1\ndrag 11 7 8 2\ndrag 11 7 7 0\n"
 				+ "click CustomDelete\ntap 1 3\nclick CustomDelete\nclick CustomShare\nwait 0.2\nshow\n"
-				+ "click CustomPlay\nclick CustomPlay\ntap 6 0\ntap 1 0\nwait 1.5\nshow\nclick Chơi lại\nwait 0.3\nshow\n");
+				+ "click CustomPlay\nclick CustomPlay\ntap 6 0\ntap 1 0\nwait 3\nshow\nclick Chơi lại\nwait 0.3\nshow\n");
 			string o = r.stdout;
 			Assert.Contains("[sound] illegal", After(o, "[click] CustomPlay"));   // one king: no mode popup
 			Assert.Contains("[sound] illegal", After(o, "[drag] 0 5 1 4"));       // kings facing
@@ -127,7 +127,7 @@ namespace Tests
 			return list;
 		}
 
-		// Job 7 (the computer thinks up to 1.5 s, the end popup comes 1 s later): the groups, clamped numbers, a win marks the puzzle solved (dimmed after a restart)
+		// Job 7 (the computer thinks up to 1.5 s, the end popup comes 1 s later; waits leave room for a loaded machine): the groups, clamped numbers, a win marks the puzzle solved (dimmed after a restart)
 		// and offers the next, the computer answers, undo takes back the pair, auto plays it out, a loss.
 		[Fact]
 		public void PuzzlesArePlayedAndSolvedOnesStayDimmed()
@@ -142,7 +142,7 @@ namespace Tests
 			}
 			string script = "click PlayPuzzle\nclick GroupNext\nclick GroupNext\nclick GroupNext\nclick GroupNext\nclick GroupNext\nshow\n"
 				+ "click Close\ntype PuzzleNumber 9999\ntype PuzzleNumber abc\nshow\ntype PuzzleNumber 0\nclick BtnNext\n"
-				+ Tap(RedMove(ps[1], 0)) + "wait 1.5\nshow\nclick Chơi tiếp\n"
+				+ Tap(RedMove(ps[1], 0)) + "wait 3\nshow\nclick Chơi tiếp\n"
 				+ Tap(quiet) + "wait 3\nshow\nclick PuzzleUndo\nwait 0.3\nshow\nclick PuzzleShare\nclick PuzzleAuto\nwait 4\nshow\nclick Không\n"
 				+ "type PuzzleNumber " + lost + "\n" + Tap(lose) + "wait 4\nshow\n";
 			HostRunner.Result r = HostRunner.Run(script);

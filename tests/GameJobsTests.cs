@@ -105,8 +105,8 @@ namespace Tests
 		[Fact]
 		public void AiLevelCyclesAppliesToGameAndIsKept()
 		{
-			HostRunner.Result r = HostRunner.Run("click PlayPvC\nclick StartGamePvC\ntap 7 0\ntap 6 0\nwait 1.5\nshow\n"
-				+ "click Setting\nshow\nclick LevelAI\nshow\nclick Close\nclick Undo\ntap 7 0\ntap 6 0\nwait 1.5\nshow\n"
+			HostRunner.Result r = HostRunner.Run("click PlayPvC\nclick StartGamePvC\ntap 7 0\ntap 6 0\nwait 2.5\nshow\n"
+				+ "click Setting\nshow\nclick LevelAI\nshow\nclick Close\nclick Undo\ntap 7 0\ntap 6 0\nwait 2.5\nshow\n"
 				+ "click Setting\nclick LevelAI\nclick LevelAI\nclick LevelAI\nshow\nclick LevelAI\nshow\nclick LevelAI\nclick Close\n");
 			string all = r.stdout + r.stderr;
 			List<string> s = Shows(r);
