@@ -62,7 +62,7 @@ namespace Tests
 		public void CustomPositionIsSetPlayedAndReplayed()
 		{
 			HostRunner.Result r = HostRunner.Run("click PlayCustomPvP\ndrag 11 5 10 4\nclick CustomPlay\n"
-				+ "drag 0 5 1 4\ndrag 0 5 1 3\ndrag 11 1 2 8\ndrag 11 1 6 0\ndrag 11 1 6 1\ndrag 11 7 8 2\ndrag 11 7 7 0\n"
+				+ "drag 0 5 1 4\ndrag 0 5 1 3\ndrag 11 1 2 8\ndrag 11 1 6 0\ndrag 11 1 6 1\ndrag 11 7 8 1\ndrag 11 7 7 0\n"
 				+ "click CustomDelete\ntap 1 3\nclick CustomDelete\nclick CustomShare\nwait 0.2\nshow\n"
 				+ "click CustomPlay\nclick CustomPlay\ntap 6 0\ntap 1 0\nwait 3\nshow\nclick Chơi lại\nwait 0.3\nshow\n");
 			string o = r.stdout;
@@ -70,7 +70,7 @@ namespace Tests
 			Assert.Contains("[sound] illegal", After(o, "[drag] 0 5 1 4"));       // kings facing
 			Assert.DoesNotContain("[sound] illegal", After(o, "[drag] 0 5 1 3"));
 			Assert.Contains("[sound] illegal", After(o, "[drag] 11 1 6 1"));      // a third chariot
-			Assert.Contains("[sound] illegal", After(o, "[drag] 11 7 8 2"));      // not a soldier's square
+			Assert.Contains("[sound] illegal", After(o, "[drag] 11 7 8 1"));      // not a soldier's square
 			Assert.Contains("[share] ", o);
 			List<string> shows = Shows(o);
 			Assert.Equal(3, shows.Count);

@@ -99,8 +99,8 @@ namespace XiangQi
 
         /// <summary>
         /// The squares a piece may stand on: king in its palace, advisor on the palace's five
-        /// points, elephant on its side's seven, soldier on its five files before the river (its
-        /// first two rows) and anywhere past it, the rest anywhere.
+        /// points, elephant on its side's seven, soldier on its five files before the river and
+        /// anywhere past it, the rest anywhere.
         /// </summary>
         public bool IsCanCustomSet(ChessType type, ChessPlayer owner, int row, int col)
         {
@@ -120,7 +120,7 @@ namespace XiangQi
                 case ChessType.Elephant:
                     return back <= 4 && back % 2 == 0 && col % 2 == 0 && (back / 2 + col / 2) % 2 == 1;
                 case ChessType.Soldier:
-                    return Position.PastRiver(side, row) || ((back == 3 || back == 4) && col % 2 == 0);
+                    return Position.PastRiver(side, row) || col % 2 == 0;
             }
             return true;
         }
