@@ -14,7 +14,7 @@ namespace Tests
 {
 	public class OnlineTests
 	{
-		private static readonly JsonService json = new JsonService();
+		private static readonly Root.JsonDotNetModule json = new Root.JsonDotNetModule();
 		private static readonly Arguments arguments = new Arguments();
 
 		// One client of the wrapper, keeping every message it is handed (connect, disconnect, error included).

@@ -6,7 +6,7 @@ namespace Root
 	/// <summary>
 	/// Json.NET backend. It serializes public properties, which JsonUtility skips.
 	/// </summary>
-	public class JsonDotNetModule : IJsonService
+	public class JsonDotNetModule : IJsonService, Server.Services.IJsonService
 	{
 		public string ToJson(System.Object obj)
 		{

@@ -30,7 +30,7 @@ namespace Server
 		public Func<DateTime> clock = () => DateTime.Now;
 
 		private readonly NetworkServer net = new NetworkServer();
-		private readonly IJsonService json = new JsonService();
+		private readonly IJsonService json = new Root.JsonDotNetModule();
 		private readonly IArguments arguments = new Arguments();
 		private readonly Dictionary<string, User> usersByName = new Dictionary<string, User>();
 		private readonly Dictionary<int, User> logins = new Dictionary<int, User>();

@@ -19,7 +19,7 @@ namespace Client.Modules
 			if (jsoner != null)
 				return;
 
-			jsoner = new JsonService();
+			jsoner = new Root.JsonDotNetModule();
 			messager = new MessageFactory(jsoner);
 			logger = new LogDebug();
 			argumenter = new Arguments();
