@@ -77,9 +77,7 @@ namespace EnhancedUI.EnhancedScroller
 				used += Delegate.GetCellViewSize(this, first);
 			}
 			for (int i = first; i < last; ++i) {
-				EnhancedScrollerCellView view = Delegate.GetCellView(this, i, i);
-				view.dataIndex = i;
-				view.cellIndex = i;
+				Delegate.GetCellView(this, i, i);
 			}
 			for (int i = 0; i < recycled.Count; ++i) {
 				recycled[i].gameObject.SetActive(false);

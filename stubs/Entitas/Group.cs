@@ -13,31 +13,14 @@ namespace Entitas {
 
 		readonly IMatcher _matcher;
 		readonly HashSet<Entity> _entities = new HashSet<Entity>();
-		Entity[] _entitiesCache;
 
 		public Group(IMatcher matcher) {
 			_matcher = matcher;
 		}
 
-		public IMatcher matcher { get { return _matcher; } }
-
-		public int count { get { return _entities.Count; } }
-
-		public bool ContainsEntity(Entity entity) {
-			return _entities.Contains(entity);
-		}
-
-		public Entity[] GetEntities() {
-			if (_entitiesCache == null) {
-				_entitiesCache = new Entity[_entities.Count];
-				_entities.CopyTo(_entitiesCache);
-			}
-			return _entitiesCache;
-		}
-
 		internal void HandleEntitySilently(Entity entity) {
-			if (_matcher.Matches(entity) && _entities.Add(entity)) {
-				_entitiesCache = null;
+			if (_matcher.Matches(entity)) {
+				_entities.Add(entity);
 			}
 		}
 
@@ -47,13 +30,11 @@ namespace Entitas {
 		public void HandleEntity(Entity entity) {
 			if (_matcher.Matches(entity)) {
 				if (_entities.Add(entity)) {
-					_entitiesCache = null;
 					if (OnEntityAdded != null) {
 						OnEntityAdded(this, entity);
 					}
 				}
 			} else if (_entities.Remove(entity)) {
-				_entitiesCache = null;
 				if (OnEntityRemoved != null) {
 					OnEntityRemoved(this, entity);
 				}

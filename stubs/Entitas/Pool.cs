@@ -18,8 +18,6 @@ namespace Entitas {
 			_groupsForIndex = new List<Group>[totalComponents];
 		}
 
-		public int totalComponents { get { return _totalComponents; } }
-
 		public int count { get { return _entities.Count; } }
 
 		public Entity CreateEntity() {

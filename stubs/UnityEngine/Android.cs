@@ -10,17 +10,14 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		readonly string className;
 
 		public AndroidJavaObject(string className, params object[] args) { this.className = className; }
 
-		public void Call(string methodName, params object[] args) { Bridge(methodName, args); }
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return Bridge<ReturnType>(methodName, args); }
 		public void CallStatic(string methodName, params object[] args) { Bridge(methodName, args); }
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return Bridge<ReturnType>(methodName, args); }
-		public void Dispose() { }
 
 		/// <summary>An AndroidJavaObject result is an object of the same class; anything else is default.</summary>
 		ReturnType Bridge<ReturnType>(string methodName, object[] args)

@@ -4,7 +4,6 @@
 // a sound or music that plays is printed.
 using System;
 using System.IO;
-using System.Text;
 
 namespace UnityEngine
 {
@@ -24,7 +23,7 @@ namespace UnityEngine
 			return s;
 		}
 
-		public Bounds bounds { get { return new Bounds(Vector3.zero, new Vector3(m_Size.x, m_Size.y, 0f)); } }
+		public Bounds bounds { get { return new Bounds(new Vector3(m_Size.x, m_Size.y, 0f)); } }
 	}
 
 	public class Texture : Object
@@ -33,7 +32,7 @@ namespace UnityEngine
 		public virtual int height { get; set; }
 	}
 
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
+	public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
 
 	/// <summary>No pixels are kept: ReadPixels and Apply do nothing.</summary>
 	public class Texture2D : Texture
@@ -58,23 +57,14 @@ namespace UnityEngine
 	{
 		public Material() { }
 		public Material(Shader shader) { }
-		public Material(Material source)
-		{
-			name = source.name;
-			mainTexture = source.mainTexture;
-			color = source.color;
-		}
 
 		public Texture mainTexture { get; set; }
-		public Color color { get; set; } = Color.white;
 	}
 
 	public class Renderer : Component
 	{
-		bool m_Enabled = true;
 		Material m_Material;
 
-		public bool enabled { get { return m_Enabled; } set { m_Enabled = value; } }
 		public int sortingOrder { get; set; }
 		/// <summary>Made on first use, as a renderer always has one.</summary>
 		public Material material
@@ -86,9 +76,6 @@ namespace UnityEngine
 			}
 			set { m_Material = value; }
 		}
-		/// <summary>World bounds: at the transform's position, lossyScale in size.</summary>
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Abs(transform.lossyScale)); } }
-
 		internal static Vector3 Abs(Vector3 v) { return new Vector3(Math.Abs(v.x), Math.Abs(v.y), Math.Abs(v.z)); }
 	}
 
@@ -99,13 +86,13 @@ namespace UnityEngine
 		public Sprite sprite { get; set; }
 		public Color color { get; set; } = Color.white;
 
-		/// <summary>World bounds: the sprite's size times lossyScale, at the transform's position.</summary>
-		public override Bounds bounds
+		/// <summary>World bounds: the sprite's size times lossyScale.</summary>
+		public Bounds bounds
 		{
 			get
 			{
 				Vector3 size = sprite == null ? Vector3.zero : Abs(Vector3.Scale(sprite.bounds.size, transform.lossyScale));
-				return new Bounds(transform.position, size);
+				return new Bounds(size);
 			}
 		}
 	}
@@ -114,11 +101,9 @@ namespace UnityEngine
 	{
 		readonly byte[] m_Bytes;
 
-		public TextAsset(string text) { m_Bytes = Encoding.UTF8.GetBytes(text ?? ""); }
 		internal TextAsset(byte[] bytes) { m_Bytes = bytes; }
 
 		public byte[] bytes { get { return m_Bytes; } }
-		public string text { get { return Encoding.UTF8.GetString(m_Bytes); } }
 	}
 
 	public static class Resources
@@ -142,7 +127,6 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 
 	public class AudioClip : Object
@@ -164,18 +148,13 @@ namespace UnityEngine
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
 		public bool mute { get; set; }
-		public float volume { get; set; } = 1f;
-		/// <summary>From Play until Stop (clips have no length here).</summary>
-		public bool isPlaying { get; private set; }
 
 		public void Play()
 		{
 			if (clip == null) return;
-			isPlaying = true;
 			if (!mute) EngineHost.Print("[music] " + clip.name);
 		}
-		public void Stop() { isPlaying = false; }
-		public void PlayOneShot(AudioClip clip) { PlayOneShot(clip, 1f); }
+		public void Stop() { }
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			if (clip != null && !mute) EngineHost.Print("[sound] " + clip.name);
@@ -184,12 +163,11 @@ namespace UnityEngine
 
 	public class Collider2D : Behaviour
 	{
-		public Vector2 offset { get; set; }
 		public virtual bool OverlapPoint(Vector2 point) { return false; }
 	}
 
 	/// <summary>
-	/// Hit where the point lies in the world rect: centre at the transform (plus offset), size *
+	/// Hit where the point lies in the world rect: centre at the transform, size *
 	/// lossyScale, edges included, rotation ignored (half turns change nothing).
 	/// </summary>
 	public class BoxCollider2D : Collider2D
@@ -198,7 +176,7 @@ namespace UnityEngine
 
 		public override bool OverlapPoint(Vector2 point)
 		{
-			Vector3 c = transform.TransformPoint(offset), s = transform.lossyScale;
+			Vector3 c = transform.TransformPoint(Vector3.zero), s = transform.lossyScale;
 			return Math.Abs(point.x - c.x) <= Math.Abs(size.x * s.x) / 2f + 1e-4f
 				&& Math.Abs(point.y - c.y) <= Math.Abs(size.y * s.y) / 2f + 1e-4f;
 		}
@@ -218,6 +196,5 @@ namespace UnityEngine
 		}
 
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return position; }
-		public Vector3 WorldToScreenPoint(Vector3 position) { return position; }
 	}
 }

@@ -93,7 +93,7 @@ namespace UnityEngine
 			lock (sync) pointer.Add(new KeyValuePair<int, Vector3>(kind, world));
 		}
 
-		/// <summary>GetKeyDown (and GetKey) true next frame, GetKeyUp true the frame after.</summary>
+		/// <summary>GetKeyUp true the frame after next.</summary>
 		public static void PressKey(KeyCode key)
 		{
 			lock (sync) keys.Add(key);
@@ -132,37 +132,6 @@ namespace UnityEngine
 				}
 			}
 			return best;
-		}
-
-		/// <summary>
-		/// Forgets every object (no OnDestroy is sent), coroutine, queued input, time and
-		/// quitRequested, for a fresh scene in the same process (tests).
-		/// </summary>
-		public static void Reset()
-		{
-			lock (sync)
-			{
-				foreach (GameObject go in objects)
-				{
-					go.destroyed = true;
-					foreach (Component c in go.components) c.destroyed = true;
-				}
-				foreach (Coroutine co in coroutines) co.done = true;
-				objects.Clear();
-				behaviours.Clear();
-				coroutines.Clear();
-				toDestroy.Clear();
-				pointer.Clear();
-				keys.Clear();
-			}
-			keysDown.Clear();
-			keysUp.Clear();
-			mouseHeld = mouseDown = mouseUp = false;
-			mouseTarget = null;
-			mousePosition = Vector3.zero;
-			quitRequested = false;
-			Time.Reset();
-			PlayerPrefs.Forget();
 		}
 
 		internal static void Print(string line) { Console.Out.WriteLine(line); }

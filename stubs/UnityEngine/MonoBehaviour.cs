@@ -22,7 +22,6 @@ namespace UnityEngine
 		{
 			if (routine != null) routine.done = true;
 		}
-		public void StopCoroutine(IEnumerator routine) { EngineHost.StopCoroutines(this, routine); }
 		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null); }
 	}
 

@@ -21,7 +21,6 @@ namespace UnityEngine
 		internal bool destroyed;
 
 		public virtual string name { get { return m_Name; } set { m_Name = value; } }
-		public int GetInstanceID() { return id; }
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override int GetHashCode() { return id; }
 		public override bool Equals(object other)
@@ -43,7 +42,6 @@ namespace UnityEngine
 
 		/// <summary>Destroyed at the end of the frame (OnDestroy is sent then).</summary>
 		public static void Destroy(Object obj) { EngineHost.QueueDestroy(obj); }
-		public static void DestroyImmediate(Object obj) { EngineHost.DestroyNow(obj); }
 		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object FindObjectOfType(Type type)
@@ -52,13 +50,6 @@ namespace UnityEngine
 			return all.Length > 0 ? all[0] : null;
 		}
 		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			Object[] all = FindObjectsOfType(typeof(T));
-			T[] result = new T[all.Length];
-			Array.Copy(all, result, all.Length);
-			return result;
-		}
 		/// <summary>Objects and components on active GameObjects only, in creation order.</summary>
 		public static Object[] FindObjectsOfType(Type type)
 		{
@@ -75,13 +66,7 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static Object Instantiate(Object original) { return Clone(original, null, false); }
 		public static T Instantiate<T>(T original) where T : Object { return (T)Clone(original, null, false); }
-		public static T Instantiate<T>(T original, Transform parent) where T : Object { return (T)Clone(original, parent, false); }
-		public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
-		{
-			return (T)Clone(original, parent, worldPositionStays);
-		}
 
 		static readonly MethodInfo memberwiseClone = typeof(object).GetMethod("MemberwiseClone", BindingFlags.Instance | BindingFlags.NonPublic);
 		const BindingFlags AllFields = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
@@ -236,10 +221,6 @@ namespace UnityEngine
 			Attach(m_Transform);
 			EngineHost.Register(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		public Transform transform { get { return m_Transform; } }
 		public GameObject gameObject { get { return this; } }
@@ -293,44 +274,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public T[] GetComponents<T>()
-		{
-			List<T> found = new List<T>();
-			foreach (Component c in Components())
-			{
-				if (c is T && !c.destroyed) found.Add((T)(object)c);
-			}
-			return found.ToArray();
-		}
-		public T GetComponentInChildren<T>() { return GetComponentInChildren<T>(false); }
-		public T GetComponentInChildren<T>(bool includeInactive)
-		{
-			T[] all = GetComponentsInChildren<T>(includeInactive);
-			return all.Length > 0 ? all[0] : default(T);
-		}
-		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive)
-		{
-			List<T> found = new List<T>();
-			Collect(this, includeInactive, found);
-			return found.ToArray();
-		}
-		static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
-		{
-			if (!includeInactive && !go.activeInHierarchy) return;
-			found.AddRange(go.GetComponents<T>());
-			foreach (Transform child in go.m_Transform.Children()) Collect(child.gameObject, includeInactive, found);
-		}
-
-		/// <summary>An active GameObject with this name, or null.</summary>
-		public static GameObject Find(string name)
-		{
-			foreach (GameObject go in EngineHost.AllObjects())
-			{
-				if (go.name == name && go.activeInHierarchy) return go;
-			}
-			return null;
-		}
 	}
 
 	public class Component : Object
@@ -341,13 +284,7 @@ namespace UnityEngine
 		public Transform transform { get { return (object)m_GameObject == null ? null : m_GameObject.transform; } }
 		public override string name { get { return m_GameObject.name; } set { m_GameObject.name = value; } }
 
-		public Component GetComponent(Type type) { return m_GameObject.GetComponent(type); }
 		public T GetComponent<T>() { return m_GameObject.GetComponent<T>(); }
-		public T[] GetComponents<T>() { return m_GameObject.GetComponents<T>(); }
-		public T GetComponentInChildren<T>() { return m_GameObject.GetComponentInChildren<T>(); }
-		public T GetComponentInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentInChildren<T>(includeInactive); }
-		public T[] GetComponentsInChildren<T>() { return m_GameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) { return m_GameObject.GetComponentsInChildren<T>(includeInactive); }
 	}
 
 	public class Behaviour : Component
@@ -379,23 +316,6 @@ namespace UnityEngine
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 		public IEnumerator GetEnumerator() { return Children().GetEnumerator(); }
-
-		/// <summary>The child at a path of names ("a/b"), or null.</summary>
-		public Transform Find(string path)
-		{
-			Transform t = this;
-			foreach (string part in path.Split('/'))
-			{
-				Transform next = null;
-				foreach (Transform c in t.children)
-				{
-					if (c.name == part) { next = c; break; }
-				}
-				if ((object)next == null) return null;
-				t = next;
-			}
-			return t;
-		}
 
 		public void SetParent(Transform p) { SetParent(p, true); }
 		public void SetParent(Transform p, bool worldPositionStays)
@@ -444,7 +364,6 @@ namespace UnityEngine
 		}
 		/// <summary>Only the z part turns the transform.</summary>
 		public void Rotate(Vector3 eulers) { localAngle += eulers.z; }
-		public void Rotate(float xAngle, float yAngle, float zAngle) { localAngle += zAngle; }
 
 		static Vector3 Turn(Vector3 v, float degrees)
 		{

@@ -18,7 +18,6 @@ namespace UnityEngine
 		public static float deltaTime { get; private set; }
 		/// <summary>Scaled seconds since the first frame, at the start of this frame.</summary>
 		public static float time { get; private set; }
-		public static float timeScale { get; set; } = 1f;
 		public static int frameCount { get; private set; }
 		/// <summary>Real seconds since the start (any thread).</summary>
 		public static float realtimeSinceStartup { get { return (float)clock.Elapsed.TotalSeconds; } }
@@ -26,15 +25,8 @@ namespace UnityEngine
 		internal static void NextFrame(float dt)
 		{
 			frameCount++;
-			deltaTime = dt * timeScale;
+			deltaTime = dt;
 			time += deltaTime;
-		}
-
-		internal static void Reset()
-		{
-			deltaTime = time = 0f;
-			timeScale = 1f;
-			frameCount = 0;
 		}
 	}
 
@@ -57,11 +49,6 @@ namespace UnityEngine
 			if (max <= min) return min;
 			lock (rng) return rng.Next(min, max);
 		}
-		/// <summary>Both ends inclusive.</summary>
-		public static float Range(float min, float max)
-		{
-			lock (rng) return min + (float)rng.NextDouble() * (max - min);
-		}
 	}
 
 	public static class Screen
@@ -78,12 +65,7 @@ namespace UnityEngine
 	/// <summary>Fed by EngineHost.PressKey and the EngineHost.Pointer* calls.</summary>
 	public static class Input
 	{
-		public static bool GetKey(KeyCode key) { return EngineHost.keysDown.Contains(key); }
-		public static bool GetKeyDown(KeyCode key) { return EngineHost.keysDown.Contains(key); }
 		public static bool GetKeyUp(KeyCode key) { return EngineHost.keysUp.Contains(key); }
-		public static bool GetMouseButton(int button) { return button == 0 && EngineHost.mouseHeld; }
-		public static bool GetMouseButtonDown(int button) { return button == 0 && EngineHost.mouseDown; }
-		public static bool GetMouseButtonUp(int button) { return button == 0 && EngineHost.mouseUp; }
 		/// <summary>Screen point = world point (see Camera).</summary>
 		public static Vector3 mousePosition { get { return EngineHost.mousePosition; } }
 	}
@@ -122,8 +104,8 @@ namespace UnityEngine
 
 	public enum RuntimePlatform
 	{
-		OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8,
-		Android = 11, LinuxPlayer = 13, LinuxEditor = 16, WebGLPlayer = 17
+		IPhonePlayer = 8,
+		Android = 11
 	}
 
 	/// <summary>The stand-in is an Android phone.</summary>
@@ -165,11 +147,10 @@ namespace UnityEngine
 	{
 		static readonly JsonSerializerSettings settings = new JsonSerializerSettings { ContractResolver = new FieldsOnly() };
 
-		public static string ToJson(object obj) { return ToJson(obj, false); }
-		public static string ToJson(object obj, bool prettyPrint)
+		public static string ToJson(object obj)
 		{
 			if (obj == null) return "";
-			return JsonConvert.SerializeObject(obj, prettyPrint ? Formatting.Indented : Formatting.None, settings);
+			return JsonConvert.SerializeObject(obj, Formatting.None, settings);
 		}
 		public static T FromJson<T>(string json) { return JsonConvert.DeserializeObject<T>(json, settings); }
 
@@ -196,7 +177,7 @@ namespace UnityEngine
 		}
 	}
 
-	/// <summary>Kept in persistentDataPath/PlayerPrefs.json, written on each Set, Delete and Save.</summary>
+	/// <summary>Kept in persistentDataPath/PlayerPrefs.json, written on each Set and Save.</summary>
 	public static class PlayerPrefs
 	{
 		static readonly object sync = new object();
@@ -247,31 +228,15 @@ namespace UnityEngine
 		}
 
 		public static void SetString(string key, string value) { Set(key, value ?? ""); }
-		public static void SetInt(string key, int value) { Set(key, value); }
 		public static string GetString(string key) { return Get(key, ""); }
-		public static string GetString(string key, string defaultValue) { return Get(key, defaultValue); }
-		public static int GetInt(string key) { return Get(key, 0); }
-		public static int GetInt(string key, int defaultValue) { return Get(key, defaultValue); }
 
 		public static bool HasKey(string key)
 		{
 			lock (sync) return Data().ContainsKey(key);
 		}
-		public static void DeleteKey(string key)
-		{
-			lock (sync)
-			{
-				if (Data().Remove(key)) Write();
-			}
-		}
 		public static void Save()
 		{
 			lock (sync) Write();
-		}
-
-		internal static void Forget()
-		{
-			lock (sync) data = null;
 		}
 	}
 }

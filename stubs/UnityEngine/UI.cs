@@ -17,13 +17,10 @@ namespace UnityEngine.Events
 	{
 		internal List<Delegate> calls = new List<Delegate>();
 
-		public void RemoveAllListeners() { calls.Clear(); }
-
 		protected void Add(Delegate call)
 		{
 			if (call != null) calls.Add(call);
 		}
-		protected void Remove(Delegate call) { calls.Remove(call); }
 
 		protected void InvokeAll(Action<Delegate> invoke)
 		{
@@ -45,14 +42,12 @@ namespace UnityEngine.Events
 	public class UnityEvent : UnityEventBase
 	{
 		public void AddListener(UnityAction call) { Add(call); }
-		public void RemoveListener(UnityAction call) { Remove(call); }
 		public void Invoke() { InvokeAll(d => ((UnityAction)d)()); }
 	}
 
 	public class UnityEvent<T0> : UnityEventBase
 	{
 		public void AddListener(UnityAction<T0> call) { Add(call); }
-		public void RemoveListener(UnityAction<T0> call) { Remove(call); }
 		public void Invoke(T0 arg0) { InvokeAll(d => ((UnityAction<T0>)d)(arg0)); }
 	}
 }
