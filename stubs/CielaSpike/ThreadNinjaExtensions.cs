@@ -38,10 +38,13 @@ namespace CielaSpike
 				{
 					workerDone = false;
 					ThreadPool.QueueUserWorkItem(_ => RunOnWorker());
-					while (!workerDone)
+					// The frame loop takes the routine back at its next step at the earliest,
+					// never inside the call that started or resumed the worker.
+					do
 					{
 						yield return null;
 					}
+					while (!workerDone);
 					if (state == TaskState.Error)
 					{
 						Debug.LogError("Exception in a worker routine: " + error);
