@@ -10,16 +10,6 @@ namespace Tests
 	[Collection("host")]
 	public class CustomPuzzleJobsTests
 	{
-		// The screen blocks `show` printed, in order.
-		static List<string> Shows(string o)
-		{
-			List<string> shows = new List<string>();
-			for (int i = o.IndexOf("[show]\n"); i >= 0; i = o.IndexOf("[show]\n", i + 1)) {
-				shows.Add(o.Substring(i, o.IndexOf("[show] end", i) - i));
-			}
-			return shows;
-		}
-
 		// Screen rows 01-10 of a show block (pieces only), or of a position (board row + 1 = screen row).
 		static string Board(string show)
 		{
@@ -72,7 +62,7 @@ namespace Tests
 			Assert.Contains("[sound] illegal", After(o, "[drag] 11 1 6 1"));      // a third chariot
 			Assert.Contains("[sound] illegal", After(o, "[drag] 11 7 8 1"));      // not a soldier's square
 			Assert.Contains("[share] ", o);
-			List<string> shows = Shows(o);
+			List<string> shows = HostRunner.Shows(o);
 			Assert.Equal(3, shows.Count);
 			string set = "...k.....\n........R\n.........\n.........\n.........\nR........\n.........\n.........\n.........\n....K....\n";
 			// The soldier is deleted, the king is not; bad drops are back in the full trays.
@@ -147,7 +137,7 @@ namespace Tests
 				+ "type PuzzleNumber " + lost + "\n" + Tap(lose) + "wait 4\nshow\n";
 			HostRunner.Result r = HostRunner.Run(script);
 			string o = r.stdout;
-			List<string> shows = Shows(o);
+			List<string> shows = HostRunner.Shows(o);
 			Assert.Equal(7, shows.Count);
 			Assert.Contains("text txtListHeader: 166 thế cờ đặc biệt", shows[0]);
 			Assert.Contains("text puzzleNameText: Cờ thế 4001", shows[0]);

@@ -13,17 +13,6 @@ namespace Tests
 		const string Start = "row 01 rnbakabnr\nrow 02 .........\nrow 03 .c.....c.\nrow 04 p.p.p.p.p\nrow 05 .........\nrow 06 .........\n"
 			+ "row 07 P.P.P.P.P\nrow 08 .C.....C.\nrow 09 .........\nrow 10 RNBAKABNR\n";
 
-		// The text of each `show`, in order.
-		static List<string> Shows(HostRunner.Result r)
-		{
-			List<string> shows = new List<string>();
-			string[] parts = r.stdout.Split("[show] end");
-			for (int i = 0; i < parts.Length - 1; i++) {
-				shows.Add(parts[i].Substring(parts[i].LastIndexOf("[show]\n") + 7));
-			}
-			return shows;
-		}
-
 		static string Line(string show, string start)
 		{
 			foreach (string l in show.Split('\n')) {
@@ -44,7 +33,7 @@ namespace Tests
 				+ "tap 8 1\ntap 6 1\ntap 1 0\ntap 2 0\ntap 6 1\ntap 6 2\ntap 1 5\ntap 2 4\ntap 6 2\ntap 1 2\nwait 2.5\nshow\n"
 				+ "click Chơi lại\nwait 0.3\nshow\nclick DrawGamePvP\nshow\nclick Hòa\nwait 0.3\nshow\n");
 			string all = r.stdout + r.stderr;
-			List<string> s = Shows(r);
+			List<string> s = HostRunner.Shows(r.stdout);
 			Assert.True(s.Count == 8, all);
 			Assert.Contains(Start, s[0]);
 			Assert.DoesNotContain("mark move", s[0]);
@@ -72,7 +61,7 @@ namespace Tests
 			HostRunner.Result r = HostRunner.Run("click Setting\nclick LevelAI\nclick LevelAI\nclick LevelAI\nclick LevelAI\nclick Close\n"
 				+ "click PlayPvC\nclick StartGamePvC\ntap 7 0\ntap 6 0\nclick Undo\nshow\nwait 4\nshow\nclick Undo\nwait 0.3\nshow\n");
 			string all = r.stdout + r.stderr;
-			List<string> s = Shows(r);
+			List<string> s = HostRunner.Shows(r.stdout);
 			Assert.True(s.Count == 3, all);
 			string moved = Start.Replace("row 06 .........", "row 06 P........").Replace("row 07 P.P.P.P.P", "row 07 :.P.P.P.P");
 			Assert.Contains(moved, s[0]);
@@ -89,7 +78,7 @@ namespace Tests
 		{
 			HostRunner.Result r = HostRunner.Run("click PlayCvP\nclick StartGameCvP\nwait 2\nshow\ntap 7 0\nshow\n");
 			string all = r.stdout + r.stderr;
-			List<string> s = Shows(r);
+			List<string> s = HostRunner.Shows(r.stdout);
 			Assert.True(s.Count == 2, all);
 			Assert.Contains("row 10 rnbakabnr", s[0]);
 			Assert.Contains("row 08 .c.....c.", s[0]);
@@ -109,7 +98,7 @@ namespace Tests
 				+ "click Setting\nshow\nclick LevelAI\nshow\nclick Close\nclick Undo\ntap 7 0\ntap 6 0\nwait 2.5\nshow\n"
 				+ "click Setting\nclick LevelAI\nclick LevelAI\nclick LevelAI\nshow\nclick LevelAI\nshow\nclick LevelAI\nclick Close\n");
 			string all = r.stdout + r.stderr;
-			List<string> s = Shows(r);
+			List<string> s = HostRunner.Shows(r.stdout);
 			Assert.True(s.Count == 6, all);
 			Assert.Contains("row 05 .c.......", s[0]);
 			Assert.Contains("text txtLevelAI: 1", s[1]);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -19,6 +20,16 @@ namespace Tests
 			public string stderr;
 			public int exitCode;
 			public string dataDir;
+		}
+
+		/// <summary>The screen blocks `show` printed, in order.</summary>
+		public static List<string> Shows(string stdout)
+		{
+			List<string> shows = new List<string>();
+			for (int i = stdout.IndexOf("[show]\n"); i >= 0; i = stdout.IndexOf("[show]\n", i + 1)) {
+				shows.Add(stdout.Substring(i, stdout.IndexOf("[show] end", i) - i));
+			}
+			return shows;
 		}
 
 		/// <summary>

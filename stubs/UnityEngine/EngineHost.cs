@@ -245,7 +245,7 @@ namespace UnityEngine
 			foreach (Component c in go.Components())
 			{
 				MonoBehaviour b = c as MonoBehaviour;
-				if ((object)b != null) StopCoroutines(b, null);
+				if ((object)b != null) StopCoroutines(b);
 			}
 			foreach (Transform t in go.transform.Children())
 			{
@@ -329,13 +329,13 @@ namespace UnityEngine
 			return co;
 		}
 
-		internal static void StopCoroutines(MonoBehaviour owner, IEnumerator routine)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			lock (sync)
 			{
 				foreach (Coroutine co in coroutines)
 				{
-					if (ReferenceEquals(co.owner, owner) && (routine == null || ReferenceEquals(co.routine, routine))) co.done = true;
+					if (ReferenceEquals(co.owner, owner)) co.done = true;
 				}
 			}
 		}
@@ -499,7 +499,7 @@ namespace UnityEngine
 			MonoBehaviour b = c as MonoBehaviour;
 			if ((object)b != null && b.awoken)
 			{
-				StopCoroutines(b, null);
+				StopCoroutines(b);
 				Send(b, "OnDestroy", null);
 				lock (sync) RemoveRef(behaviours, b);
 			}

@@ -22,7 +22,7 @@ namespace UnityEngine
 		{
 			if (routine != null) routine.done = true;
 		}
-		public void StopAllCoroutines() { EngineHost.StopCoroutines(this, null); }
+		public void StopAllCoroutines() { EngineHost.StopCoroutines(this); }
 	}
 
 	public class YieldInstruction { }
@@ -39,7 +39,6 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal readonly MonoBehaviour owner;
-		internal readonly IEnumerator routine;
 		internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
 		internal volatile bool done;
 		internal int resumeFrame;
@@ -51,7 +50,6 @@ namespace UnityEngine
 		internal Coroutine(MonoBehaviour owner, IEnumerator routine)
 		{
 			this.owner = owner;
-			this.routine = routine;
 			stack.Push(routine);
 		}
 	}

@@ -2,7 +2,6 @@
 // search, scored by material and a little mobility, bounded by depth and by milliseconds on Timer.
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 
 namespace xqwlight
 {
@@ -14,7 +13,6 @@ namespace xqwlight
 		Position pos;
 		float startTime;
 		int millis;
-		Stopwatch watch;
 		bool stop;
 		long nodes;
 		int[,] killers = new int[64, 2];
@@ -33,7 +31,6 @@ namespace xqwlight
 		{
 			this.millis = millis;
 			startTime = Timer.GetTimeNow();
-			watch = Stopwatch.StartNew();
 			stop = false;
 			nodes = 0;
 			List<int> root = pos.LegalMoves();
@@ -77,8 +74,7 @@ namespace xqwlight
 		bool TimeUp()
 		{
 			float used = (Timer.GetTimeNow() - startTime) * 1000;
-			// The process' clock is only a backstop in case nobody feeds Timer any more.
-			return used > millis || watch.ElapsedMilliseconds > millis * 4 + 1000;
+			return used > millis;
 		}
 
 		int AlphaBeta(int depth, int alpha, int beta, int ply)
