@@ -718,13 +718,14 @@ public class GameManager : Singleton<GameManager>
                 }
                 break;
             // Before the river no two soldiers of one side may share a column. The source square
-            // is skipped so a soldier moved within its own column does not clash with itself.
+            // of a soldier already on the board is skipped so a soldier moved within its own
+            // column does not clash with itself.
             case ChessType.Soldier:
                 if (!IsPassRiver(owner, row))
                 {
                     for (i = 0; i < ROWS; i++)
                     {
-                        if (i == row0 && col == col0)
+                        if (!isAddNew && i == row0 && col == col0)
                         {
                             continue;
                         }
@@ -823,9 +824,15 @@ public class GameManager : Singleton<GameManager>
         }
         Entity eGridTo = eBoard.boardEntities.board[row, col];
         Entity eOther = ePieces[row, col];
-        // Whatever already stands on the target cell is replaced.
+        // Whatever already stands on the target cell is replaced, and is no longer counted.
         if (eOther != null)
         {
+            Dictionary<ChessType, int> dictOtherCounts = eOther.type.player == ChessPlayer.Red ? countPiecesRed : countPiecesBlack;
+            dictOtherCounts[eOther.type.type]--;
+            if (eOther.type.type == ChessType.King)
+            {
+                eKings.Remove(eOther.type.player);
+            }
             eOther.isDestroy = true;
             ePieces[row, col] = null;
         }
@@ -1372,12 +1379,13 @@ public class GameManager : Singleton<GameManager>
             return;
         }
         // Against the computer two plies are undone, the AI reply and the human move, so control
-        // comes back to the human. Two-player modes undo a single ply.
-        if (playMode == PlayMode.PVP || playMode == PlayMode.CustomPVP)
+        // comes back to the human; with fewer than two recorded (only the computer's opening)
+        // nothing is undone. Two-player modes undo a single ply.
+        if (playMode == PlayMode.PVP || (playMode == PlayMode.CustomPVP && !lastCustomIsPvc))
         {
             UndoOneMove();
         }
-        else
+        else if (listActions.Count >= 2)
         {
             UndoOneMove();
             UndoOneMove();

@@ -498,6 +498,8 @@ public class UIManager : Singleton<UIManager> {
 			// match in progress.
 			Singleton<GameManager>.instance.playMode = PlayMode.None;
 			Singleton<PhotonGameManager>.Instance.Surrender();
+			// StopIfCould no longer sees a custom setup, so its trays are cleared here.
+			Singleton<CustomPvpManager>.Instance.ClearPieces();
 			CustomPvCObj.SetActive(false);
 			ShowHome();
 		};

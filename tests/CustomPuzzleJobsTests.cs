@@ -48,13 +48,18 @@ namespace Tests
 
 		// Job 6: trays, drops under the rules, a bad drop goes back with the illegal sound, delete,
 		// play only with both kings, the game starts from the set position, Chơi lại replays it, share.
+		// Then: a second soldier on a file is refused; quitting a setup clears its trays; a king
+		// replaced by a drop counts no more; Undo against the computer takes back the pair.
 		[Fact]
 		public void CustomPositionIsSetPlayedAndReplayed()
 		{
 			HostRunner.Result r = HostRunner.Run("click PlayCustomPvP\ndrag 11 5 10 4\nclick CustomPlay\n"
 				+ "drag 0 5 1 4\ndrag 0 5 1 3\ndrag 11 1 2 8\ndrag 11 1 6 0\ndrag 11 1 6 1\ndrag 11 7 8 1\ndrag 11 7 7 0\n"
 				+ "click CustomDelete\ntap 1 3\nclick CustomDelete\nclick CustomShare\nwait 0.2\nshow\n"
-				+ "click CustomPlay\nclick CustomPlay\ntap 6 0\ntap 1 0\nwait 3\nshow\nclick Chơi lại\nwait 0.3\nshow\n");
+				+ "click CustomPlay\nclick CustomPlay\ntap 6 0\ntap 1 0\nwait 3\nshow\nclick Chơi lại\nwait 0.3\nshow\n"
+				+ "click QuitGame\nclick Có\nclick PlayCustomPvP\ndrag 0 7 1 6\ndrag 0 7 4 6\nclick QuitGame\nclick Có\n"
+				+ "click PlayCustomPvP\ndrag 11 5 10 4\ndrag 0 5 1 3\ndrag 11 1 1 3\nclick CustomPlay\ndrag 0 5 3 5\n"
+				+ "click CustomPlay\nclick CustomPlayPvC\ntap 1 3\ntap 1 0\nwait 3\nclick UndoPvP\nwait 0.3\ntap 1 3\nshow\n");
 			string o = r.stdout;
 			Assert.Contains("[sound] illegal", After(o, "[click] CustomPlay"));   // one king: no mode popup
 			Assert.Contains("[sound] illegal", After(o, "[drag] 0 5 1 4"));       // kings facing
@@ -62,8 +67,10 @@ namespace Tests
 			Assert.Contains("[sound] illegal", After(o, "[drag] 11 1 6 1"));      // a third chariot
 			Assert.Contains("[sound] illegal", After(o, "[drag] 11 7 8 1"));      // not a soldier's square
 			Assert.Contains("[share] ", o);
+			Assert.Contains("[sound] illegal", After(o, "[drag] 0 7 4 6"));       // a second soldier on file 6
+			Assert.Contains("[sound] illegal", After(o.Substring(o.IndexOf("[drag] 11 1 1 3")), "[click] CustomPlay"));   // king replaced
 			List<string> shows = HostRunner.Shows(o);
-			Assert.Equal(3, shows.Count);
+			Assert.Equal(4, shows.Count);
 			string set = "...k.....\n........R\n.........\n.........\n.........\nR........\n.........\n.........\n.........\n....K....\n";
 			// The soldier is deleted, the king is not; bad drops are back in the full trays.
 			Assert.Contains("row 00 .rnbakcp.", shows[0]);
@@ -76,6 +83,11 @@ namespace Tests
 			Assert.Contains("row 00 .........", shows[2]);
 			Assert.Equal(set, Board(shows[2]));
 			Assert.DoesNotContain("cover PopupBg", shows[2]);
+			// Against the computer from the third setup, after Undo: the set position, no old trays, red to move.
+			Assert.Equal("...R.....\n.........\n.....k...\n.........\n.........\n.........\n.........\n.........\n.........\n....K....\n", Board(shows[3]));
+			Assert.Contains("row 00 .........", shows[3]);
+			Assert.Contains("row 11 .........", shows[3]);
+			Assert.Contains("mark select 1,3", shows[3]);
 		}
 
 		// A red move of the position: one that mates, one after which black mates, or a quiet one.

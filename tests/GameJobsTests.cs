@@ -71,12 +71,12 @@ namespace Tests
 			Assert.Contains(Start, s[2]);
 		}
 
-		// Job 4: as black the board is flipped (black at the bottom), the computer opens and the
-		// player's own pieces get marks.
+		// Job 4: as black the board is flipped (black at the bottom), the computer opens; an Undo
+		// with no pair to take back leaves the opening, and the player's own pieces get marks.
 		[Fact]
 		public void AgainstComputerAsBlackFlipsAndComputerOpens()
 		{
-			HostRunner.Result r = HostRunner.Run("click PlayCvP\nclick StartGameCvP\nwait 2\nshow\ntap 7 0\nshow\n");
+			HostRunner.Result r = HostRunner.Run("click PlayCvP\nclick StartGameCvP\nwait 2\nshow\nclick Undo\nwait 0.3\ntap 7 0\nshow\n");
 			string all = r.stdout + r.stderr;
 			List<string> s = HostRunner.Shows(r.stdout);
 			Assert.True(s.Count == 2, all);
@@ -86,6 +86,7 @@ namespace Tests
 			Assert.Contains("mark last ", s[0]);
 			Assert.DoesNotContain("row 01 RNBAKABNR\nrow 02 .........\nrow 03 .C.....C.\nrow 04 P.P.P.P.P", s[0]);
 			Assert.Contains("[sound] move", all);
+			Assert.Contains("mark last ", s[1]);
 			Assert.Contains("mark move 6,0", s[1]);
 		}
 
