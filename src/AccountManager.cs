@@ -161,6 +161,8 @@ public class AccountManager : Singleton<AccountManager>
 
 		private void SyncGoldToText()
 		{
+			txtHomeGold.text = _data.Gold.ToString();
+			txtPopupGold.text = _data.Gold.ToString();
 		}
 
 		#region Store

@@ -104,9 +104,9 @@ public class UIManager : Singleton<UIManager> {
 		if (!Singleton<GameManager>.Instance.IsReady()) {
 			return;
 		}
-		// Online play needs the account to pass its online check; otherwise nothing changes and
-		// the mode stays as it was.
-		if (!Singleton<AccountManager>.Instance.CheckOnlineStatus()) {
+		// Online play needs the account to pass its online check and to hold the gold a match
+		// needs; otherwise nothing changes and the mode stays as it was.
+		if (!Singleton<AccountManager>.Instance.CheckOnlineStatus() || !Singleton<AccountManager>.Instance.CheckGoldCanPlay()) {
 			return;
 		}
 		Singleton<GameManager>.Instance.playMode = PlayMode.OnlinePVP;

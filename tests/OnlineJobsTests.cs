@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Server;
@@ -47,8 +48,9 @@ namespace Tests
 		}
 
 		// Job 10: account info of the guest; SMS and in-app refused (gold unchanged); ads +500 twice by
-		// Unity Ads then by AdMob; share +500 three times, then the button is off. Without the
-		// server a store button and PlayOnlinePvP bring "Lỗi kết nối".
+		// Unity Ads then by AdMob; share +500 three times, then the button is off; the gold is shown
+		// at home and in the store. Without the server a store button and PlayOnlinePvP bring "Lỗi
+		// kết nối"; under 1000 gold PlayOnlinePvP brings "Không đủ 1000 xu", whose Nạp xu opens the store.
 		[Fact]
 		public void AccountStoreAdsAndShare()
 		{
@@ -59,6 +61,11 @@ namespace Tests
 				"--server 127.0.0.1:" + closed));
 			GameServer server = GameServer.Start(0);
 			try {
+				OnlineTests.Peer poor = new OnlineTests.Peer(server.Port);
+				poor.Login(UnityEngine.SystemInfo.deviceUniqueIdentifier + "poor");
+				for (int i = 0; i < 10; i++) poor.Data(Server.Protocols.Code.MsgCode.Lose);
+				Task<HostRunner.Result> needGold = Task.Run(() => HostRunner.Run("wait 1\nclick PlayOnlinePvP\nshow\nclick Nạp xu\nshow\n",
+					"--server 127.0.0.1:" + server.Port + " --player poor"));
 				string info = "click AccountInfo\nshow\nclick Close\n";
 				string ad = "click ClickViewAdsForGold\nwait 0.3\nanswer ok\n";
 				string share = "click ClickShareFbForGold\nwait 0.3\nanswer ok\n";
@@ -71,6 +78,7 @@ namespace Tests
 					Assert.Contains(line, infos[1]);
 				}
 				Assert.Contains("text txtGoldInfo: 10000\n", infos[1]);
+				Assert.Contains("text txtHomeGold: 10000\n", infos[1]);
 				Assert.Contains("SendMessagePlugin.sendMessage(\"XU75COTUONG\"", infos[1]);
 				Assert.Contains("store: purchase cotuong1 refused", r.stderr);
 				Assert.Contains("text txtGoldInfo: 10000\n", infos[2]);
@@ -82,7 +90,13 @@ namespace Tests
 				Assert.Equal(3, Count(store, "[share] facebook feed"));
 				Assert.Equal(6, Count(store, "[popup] message: Thông báo | Bạn được cộng 500 xu"));
 				Assert.Contains("button ClickShareFbForGold: off", store);
+				Assert.Contains("text txtPopupGold: 13000\n", store);
 				Assert.Contains("text txtGoldInfo: 13000\n", infos[3]);
+
+				List<string> poorShows = HostRunner.Shows(needGold.Result.stdout);
+				Assert.True(poorShows.Count == 2, needGold.Result.stdout + needGold.Result.stderr);
+				Assert.Contains("text txtQuestion: Không đủ 1000 xu", poorShows[0]);
+				Assert.Contains("text txtPopupGold: 0\n", poorShows[1]);
 
 				string off = offline.Result.stdout;
 				Assert.Equal(2, Count(off, "text txtQuestion: Lỗi kết nối"));

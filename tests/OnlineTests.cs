@@ -18,7 +18,7 @@ namespace Tests
 		private static readonly Arguments arguments = new Arguments();
 
 		// One client of the wrapper, keeping every message it is handed (connect, disconnect, error included).
-		private class Peer
+		internal class Peer
 		{
 			public readonly NetworkClient client = new NetworkClient();
 			public readonly List<short> got = new List<short>();

@@ -16,7 +16,8 @@ namespace Tests
 		}
 
 		// Job 9: in a game, music and sound off, AI level, piece set (pieces redrawn), board and
-		// avatar (sent to the server); a restart on the same --data keeps them all, silent from the start.
+		// avatar (sent to the server); a restart on the same --data keeps them all, silent from the
+		// start until music is switched back on at home.
 		[Fact]
 		public void SettingsApplyAndAreKeptAfterARestart()
 		{
@@ -36,9 +37,10 @@ namespace Tests
 				Assert.Contains("client OnSetAvatar", r.stderr);
 				Assert.Contains("\"Avatar\":2", r.stderr);
 
-				HostRunner.Result again = HostRunner.Run("click Setting\nshow\nclick Close\nclick PlayPvP\nclick StartGame\ntap 8 1\ntap 8 4\nwait 0.3\nshow\n", args, r.dataDir);
+				HostRunner.Result again = HostRunner.Run("click Setting\nshow\nclick MusicOff\nclick MusicOn\nclick Close\nclick PlayPvP\nclick StartGame\ntap 8 1\ntap 8 4\nwait 0.3\nshow\n", args, r.dataDir);
 				string o2 = again.stdout;
-				Assert.DoesNotContain("[music]", o2);
+				Assert.Equal(1, Count(o2, "[music]"));
+				Assert.Contains("[click] MusicOff\n[music] bgMusic\n[click] MusicOn", o2);
 				Assert.DoesNotContain("[sound]", o2);
 				Assert.Contains("[tap] 8 4", o2);
 				foreach (string line in new[] { "pieceset 1\n", "boardtex board1\n", "button MusicOff: on", "button SoundOff: on",

@@ -147,14 +147,27 @@ namespace UnityEngine
 	{
 		public AudioClip clip { get; set; }
 		public bool loop { get; set; }
-		public bool mute { get; set; }
+		// A looping clip that plays is heard again when mute turns off; a clip without loop
+		// has no length here, so it counts as ended at once.
+		private bool playing;
+		private bool muted;
+		public bool mute
+		{
+			get { return muted; }
+			set
+			{
+				if (muted && !value && playing) EngineHost.Print("[music] " + clip.name);
+				muted = value;
+			}
+		}
 
 		public void Play()
 		{
 			if (clip == null) return;
+			playing = loop;
 			if (!mute) EngineHost.Print("[music] " + clip.name);
 		}
-		public void Stop() { }
+		public void Stop() { playing = false; }
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			if (clip != null && !mute) EngineHost.Print("[sound] " + clip.name);
