@@ -137,6 +137,7 @@ public class AccountManager : Singleton<AccountManager>
         private void CheckCanWatchAds()
         {
 			btnWatchAds.interactable = true;
+			isCheckVideoUnity = true;
 			int curDay = DateTime.Now.DayOfYear;
 			int lastDay = _data.LastWatchAds.DayOfYear;
 			countTimeWatchAds = _data.CountWatchAds;

@@ -50,7 +50,7 @@ public class FacebookManager : Singleton<FacebookManager>
 	/// <param name="result"></param>
 	private void FeedCallback(IShareResult result)
 	{
-		shareCallback(!result.Cancelled);
+		shareCallback(!result.Cancelled && string.IsNullOrEmpty(result.Error));
 	}
 
 	public bool IsLogin()

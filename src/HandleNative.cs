@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Wraps a Java SMS plugin. sms is set only in Start, and only on a mobile platform, so every send
-/// method throws a null reference in the editor or if called before Start has run.
+/// Wraps a Java SMS plugin. sms is set only in Awake, and only on a mobile platform, so every send
+/// method throws a null reference in the editor.
 /// </summary>
 public class HandleNative : MonoBehaviour
 {
@@ -18,7 +18,7 @@ public class HandleNative : MonoBehaviour
 
     static DelegateResult successCallback, failedCallback, cancelCallback;
 
-    void Start()
+    void Awake()
     {
         if (Application.isMobilePlatform)
         {

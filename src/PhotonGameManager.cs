@@ -54,14 +54,14 @@ public class PhotonGameManager : Singleton<PhotonGameManager>
 	//===========================
 	public void HideAll()
 	{
-		btnStartMatching.SetActive(false);
-		btnStopMatching.SetActive(false);
-
 		// Leaving the screen also cancels a pending search.
 		if (isMatching)
 		{
 			StopOnlineMatching();
 		}
+
+		btnStartMatching.SetActive(false);
+		btnStopMatching.SetActive(false);
 	}
 
 	public void ShowReadyToMatching()

@@ -73,10 +73,10 @@ public class PuzzleManager : Singleton<PuzzleManager>
 
 	public void OnEndInputPuzzle(string input)
 	{
-		// int.Parse throws on empty or non-numeric input; an out-of-range number is clamped later.
-		int puzzleNo = int.Parse(input);
-
-        SetCurrentPuzzleId(puzzleNo);
+		// Empty or non-numeric input changes nothing; an out-of-range number is clamped later.
+		int puzzleNo;
+		if (int.TryParse(input, out puzzleNo))
+			SetCurrentPuzzleId(puzzleNo);
 	}
 	
 	//===========================

@@ -39,6 +39,12 @@ public class PuzzleScrollController : MonoBehaviour, IEnhancedScrollerDelegate
 		states = db.GetCollection<PuzzleState>("puzzles");
 	}
 
+	void OnDestroy()
+	{
+		if (db != null)
+			db.Dispose();
+	}
+
 	// Bind data from game
 	public void BindData() {
 		Setting setting = Singleton<ServicesManager>.Instance.GetSetting();

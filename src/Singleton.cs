@@ -13,8 +13,8 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     {
         get
         {
-            // After any singleton is destroyed, every Instance getter returns null; the flag is
-            // static per T.
+            // Once the application quits, every Instance getter of that T returns null; the flag
+            // is static per T.
             if (applicationIsQuitting)
             {
                 return null;
@@ -57,7 +57,7 @@ public class Singleton<T> : MonoBehaviour where T : MonoBehaviour
     // runtimes so this behaviour may differ from device and editor. 
     private static bool applicationIsQuitting = false;
     
-    public void OnDestroy () {
+    public void OnApplicationQuit () {
         applicationIsQuitting = true;
     }
 }

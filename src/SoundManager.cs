@@ -39,7 +39,7 @@ public class SoundManager : Singleton<SoundManager> {
 		}
 
 		// Asking again for the clip already playing with the same loop mode does not restart it.
-		if (musicClip == audioMusic.clip && isLoop == audioMusic.loop){
+		if (musicClip == audioMusic.clip && isLoop == audioMusic.loop && audioMusic.isPlaying){
 			return; // this is the same
 		}
 
@@ -82,7 +82,7 @@ public class SoundManager : Singleton<SoundManager> {
 	public void PlayWinOrLoseGame(bool isControlWhite, bool isWhiteWin)
 	{
 		// Win
-		if (isControlWhite && isWhiteWin)
+		if (isControlWhite == isWhiteWin)
 		{
 			PlaySound(sounds.win);
 		}

@@ -421,12 +421,11 @@ public class UIManager : Singleton<UIManager> {
 
 	private void RestartGame() {
 		HideCurrentPopup();
-		// Online restart rebuilds the online screen, then still falls through to NewGameSameMode
-		// below because the second check is a separate if.
+		// Online restart rebuilds the online matching screen only.
 		if (Singleton<GameManager>.Instance.playMode == PlayMode.OnlinePVP) {
 			PlayOnlinePvP();
 		}
-		if (Singleton<GameManager>.Instance.playMode == PlayMode.CustomPVP) {
+		else if (Singleton<GameManager>.Instance.playMode == PlayMode.CustomPVP) {
 			Singleton<GameManager>.Instance.CustomPlayStart(false, true);
 		}
 		else {

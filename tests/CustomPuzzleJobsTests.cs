@@ -154,7 +154,7 @@ namespace Tests
 			Assert.Contains("text txtListHeader: 166 thế cờ đặc biệt", shows[0]);
 			Assert.Contains("text puzzleNameText: Cờ thế 4001", shows[0]);
 			Assert.Contains("text puzzleName: 4166", shows[1]);
-			Assert.Contains("FormatException", r.stderr);
+			Assert.DoesNotContain("FormatException", r.stderr);
 			Assert.Contains("text txtQuestion: Thắng", shows[2]);
 			Assert.Contains("text txtButton1: Chơi tiếp", shows[2]);
 			Assert.Contains("text puzzleName: 0003", shows[3]);

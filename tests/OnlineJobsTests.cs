@@ -17,7 +17,8 @@ namespace Tests
 		}
 
 		// Job 8: two clients match (one flipped), red's first move reaches the other board, and A
-		// surrenders ("Thoát trận này?" -> Có): B is told.
+		// surrenders ("Thoát trận này?" -> Có): B is told. Then black mates a red player who had
+		// 1000 gold.
 		[Fact]
 		public void TwoClientsMatchMoveAndSurrender()
 		{
@@ -41,6 +42,20 @@ namespace Tests
 				Assert.Contains("Surrender Match", a.Result.stderr);
 				Assert.Contains("text txtQuestion: Đối thủ bỏ chạy. Ở lại?", ob);
 				Assert.Contains("client OnEnemyQuit", b.Result.stderr);
+
+				// Black mates in three: the winner hears win; the loser, left with 0 gold, is told
+				// Chơi lại needs 1000 and keeps the final board.
+				OnlineTests.Peer loser = new OnlineTests.Peer(server.Port);
+				loser.Login(UnityEngine.SystemInfo.deviceUniqueIdentifier + "W");
+				for (int i = 0; i < 9; i++) loser.Data(Server.Protocols.Code.MsgCode.Lose);
+				string match = "wait 1.5\nclick PlayOnlinePvP\nclick btnStartMatching\n";
+				Task<HostRunner.Result> w = Task.Run(() => HostRunner.Run(match + "wait 5\ntap 7 0\ntap 6 0\nwait 5\ntap 6 0\ntap 5 0\nwait 5\ntap 10 5\ntap 9 4\n"
+					+ "wait 5\nclick Chơi lại\nwait 1\nshow\n", args + "W"));
+				HostRunner.Result k = HostRunner.Run("wait 2.5\n" + match + "wait 5\ntap 8 7\ntap 6 7\nwait 5\ntap 6 7\ntap 6 6\nwait 5\ntap 6 6\ntap 1 6\nwait 3\n", args + "K");
+				string ow = w.Result.stdout;
+				Assert.True(k.stdout.Contains("[sound] win") && !k.stdout.Contains("[sound] lose"), k.stdout + k.stderr + ow);
+				Assert.Contains("text txtQuestion: Không đủ 1000 xu", ow);
+				Assert.Contains("row 10 RNcAK.BNR", ow);
 			}
 			finally {
 				server.Stop();

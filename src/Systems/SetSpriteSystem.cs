@@ -22,9 +22,9 @@ namespace Systems {
                     BoxCollider2D col = e.view.controller.GetGameObject().GetComponent<BoxCollider2D>();
                     if (col != null)
                     {
-                        // Renderer bounds are in world space, so they include the transform's
-                        // scale as it is now, before SpriteFitBoxSystem rescales it.
-                        col.size = spriteRenderer.bounds.size;
+                        // The collider's size is local, as the sprite's own bounds are; the
+                        // transform's scale applies to both.
+                        col.size = spriteRenderer.sprite.bounds.size;
                     }
                 }
 			}

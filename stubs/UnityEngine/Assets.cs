@@ -168,6 +168,7 @@ namespace UnityEngine
 			if (!mute) EngineHost.Print("[music] " + clip.name);
 		}
 		public void Stop() { playing = false; }
+		public bool isPlaying { get { return playing; } }
 		public void PlayOneShot(AudioClip clip, float volumeScale)
 		{
 			if (clip != null && !mute) EngineHost.Print("[sound] " + clip.name);

@@ -432,6 +432,9 @@ namespace Client.Modules
 			State prevState = fsm.CurrentState;
 			fsm.CurrentState = State.NotConnect;
 
+			client.Shutdown();
+			client = null;
+
 			IsLogin = false;
 			if (prevState == State.Play)
 			{
