@@ -567,8 +567,7 @@ public class UIManager : Singleton<UIManager> {
 		HideOldPopupIfExits();
 		curPopupObj = PopupYesNoObj;
 		ShowCurrentPopup();
-		// The 1000 coin amount is fixed in the message text, not read from a price.
-		popUpYesNo.txtQuestion.text = "Không đủ " + 1000 + " xu";
+		popUpYesNo.txtQuestion.text = "Không đủ " + AccountManager.GoldPerMatch + " xu";
 		popUpYesNo.txtButton1.text = "Nạp xu";
 		popUpYesNo.txtButton2.text = "Bỏ";
 		popUpYesNo.onClose = null;

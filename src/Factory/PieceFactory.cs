@@ -23,14 +23,14 @@ namespace Factory {
 			string sFen = string.Empty;
 		
 			string endOfRow = "/";
-			int lastRow = 9;
+			int lastRow = GameManager.ROWS - 1;
 			int count = 0;
 
 			// Each row becomes piece letters with runs of empty cells as digits; red chariots at
 			// both ends give "R7R", an empty row "9".
-			for(int row = 0; row < 10; row ++){
+			for(int row = 0; row < GameManager.ROWS; row ++){
 				count = 0;
-				for (int col = 0; col < 9; col++) {
+				for (int col = 0; col < GameManager.COLS; col++) {
 					if(ePieces[row, col] == null){
 						count ++;
 					}else{

@@ -124,31 +124,31 @@ namespace Client.Modules
 
 		private void RegisterHandlers(NetworkClient client)
 		{
-			client.RegisterHandler(0, OnConnect);
-			client.RegisterHandler(1, OnDisConnect);
-			client.RegisterHandler(2, OnError);
+			client.RegisterHandler(NetworkMessage.Connect, OnConnect);
+			client.RegisterHandler(NetworkMessage.Disconnect, OnDisConnect);
+			client.RegisterHandler(NetworkMessage.Error, OnError);
 
-			client.RegisterHandler(200, OnLogin);
+			client.RegisterHandler(MsgCode.Login, OnLogin);
 
-			client.RegisterHandler(300, OnMatch);
-			client.RegisterHandler(301, OnMatchCancelRes);
+			client.RegisterHandler(MsgCode.Match, OnMatch);
+			client.RegisterHandler(MsgCode.MatchX, OnMatchCancelRes);
 
-			client.RegisterHandler(400, OnEnemyMove);
-			client.RegisterHandler(401, OnMoveRes);
-			client.RegisterHandler(402, OnEnemyQuit);
-			client.RegisterHandler(403, OnEnemyTimeOut);
-			client.RegisterHandler(405, OnEndResponse);
+			client.RegisterHandler(MsgCode.Move, OnEnemyMove);
+			client.RegisterHandler(MsgCode.MoveRes, OnMoveRes);
+			client.RegisterHandler(MsgCode.Quit, OnEnemyQuit);
+			client.RegisterHandler(MsgCode.TimeUp, OnEnemyTimeOut);
+			client.RegisterHandler(MsgCode.EndRes, OnEndResponse);
 
-			client.RegisterHandler(601, OnGetGameData);
-			client.RegisterHandler(602, OnAddGold);
-			client.RegisterHandler(603, OnUseGold);
-			client.RegisterHandler(604, OnSetAvatar);
+			client.RegisterHandler(MsgCode.GetGameData, OnGetGameData);
+			client.RegisterHandler(MsgCode.AddGold, OnAddGold);
+			client.RegisterHandler(MsgCode.UseGold, OnUseGold);
+			client.RegisterHandler(MsgCode.SetAvatar, OnSetAvatar);
 
-			client.RegisterHandler(605, OnShareFbGold);
-			client.RegisterHandler(606, OnWatchAdsGold);
+			client.RegisterHandler(MsgCode.ShareFbGold, OnShareFbGold);
+			client.RegisterHandler(MsgCode.WatchAdsGold, OnWatchAdsGold);
 
-			client.RegisterHandler(607, OnWin);
-			client.RegisterHandler(608, OnLose);
+			client.RegisterHandler(MsgCode.Win, OnWin);
+			client.RegisterHandler(MsgCode.Lose, OnLose);
 		}
 
 		public void LoginPW(string userName, string password, bool isBot)
@@ -167,7 +167,7 @@ namespace Client.Modules
 			StringMessage msg = new StringMessage();
 			msg.value = jsonService.ToJson(loginMsg);
 
-			short msgType = isBot ? (short)203 : (short)200;
+			short msgType = isBot ? MsgCode.LoginBot : MsgCode.Login;
 
 			fsm.CurrentState = State.WaitLogin;
 			client.Send(msgType, msg);
@@ -189,7 +189,7 @@ namespace Client.Modules
 			StringMessage msg = new StringMessage();
 			msg.value = jsonService.ToJson(loginMsg);
 
-			short msgType = 202;
+			short msgType = MsgCode.LoginFB;
 
 			fsm.CurrentState = State.WaitLogin;
 			client.Send(msgType, msg);
@@ -204,7 +204,7 @@ namespace Client.Modules
 			msg.uid = curUserID;
 			msg.value = arguments.GetArgsJson(curUserID);
 
-			client.Send(601, msg);
+			client.Send(MsgCode.GetGameData, msg);
 		}
 		public void AddGold(int number)
 		{
@@ -215,7 +215,7 @@ namespace Client.Modules
 			msg.uid = curUserID;
 			msg.value = arguments.GetArgsJson(curUserID, number);
 
-			client.Send(602, msg);
+			client.Send(MsgCode.AddGold, msg);
 		}
 		public void UseGold(int number)
 		{
@@ -226,7 +226,7 @@ namespace Client.Modules
 			msg.uid = curUserID;
 			msg.value = arguments.GetArgsJson(curUserID, number);
 
-			client.Send(603, msg);
+			client.Send(MsgCode.UseGold, msg);
 		}
 		public void SetAvatar(int avatarId)
 		{
@@ -237,7 +237,7 @@ namespace Client.Modules
 			msg.uid = curUserID;
 			msg.value = arguments.GetArgsJson(curUserID, avatarId);
 
-			client.Send(604, msg);
+			client.Send(MsgCode.SetAvatar, msg);
 		}
 		public void ShareFbGold()
 		{
@@ -248,7 +248,7 @@ namespace Client.Modules
 			msg.uid = curUserID;
 			msg.value = arguments.GetArgsJson(curUserID);
 
-			client.Send(605, msg);
+			client.Send(MsgCode.ShareFbGold, msg);
 		}
 		public void WatchAdsGold()
 		{
@@ -259,7 +259,7 @@ namespace Client.Modules
 			msg.uid = curUserID;
 			msg.value = arguments.GetArgsJson(curUserID);
 
-			client.Send(606, msg);
+			client.Send(MsgCode.WatchAdsGold, msg);
 		}
 		public void Win()
 		{
@@ -270,7 +270,7 @@ namespace Client.Modules
 			msg.uid = curUserID;
 			msg.value = arguments.GetArgsJson(curUserID);
 
-			client.Send(607, msg);
+			client.Send(MsgCode.Win, msg);
 		}
 		public void Lose()
 		{
@@ -281,7 +281,7 @@ namespace Client.Modules
 			msg.uid = curUserID;
 			msg.value = arguments.GetArgsJson(curUserID);
 
-			client.Send(608, msg);
+			client.Send(MsgCode.Lose, msg);
 		}
 
 		public void RequestMatching()
@@ -297,7 +297,7 @@ namespace Client.Modules
 			fsm.CurrentState = State.WaitMatch;
 
 			ActionMessage msg = msgFactory.GetActionMessage(curUserID);
-			client.Send(300, msg);
+			client.Send(MsgCode.Match, msg);
 		}
 
 		public void CancelMatching()
@@ -309,7 +309,7 @@ namespace Client.Modules
 				return;
 
 			ActionMessage msg = msgFactory.GetActionMessage(curUserID);
-			client.Send(301, msg);
+			client.Send(MsgCode.MatchX, msg);
 		}
 
 		public void Surrender()
@@ -322,7 +322,7 @@ namespace Client.Modules
 			fsm.CurrentState = State.WaitEnd;
 
 			ActionMessage msg = msgFactory.GetActionMessage(curUserID);
-			client.Send(402, msg);
+			client.Send(MsgCode.Quit, msg);
 		}
 
 		public void Move(MoveData moveInfo)
@@ -339,7 +339,7 @@ namespace Client.Modules
 			MoveMessage msg = new MoveMessage();
 			msg.uid = curUserID;
 			msg.move = moveInfo;
-			client.Send(400, msg);
+			client.Send(MsgCode.Move, msg);
 		}
 
 		public void TimeUp()
@@ -352,7 +352,7 @@ namespace Client.Modules
 			fsm.CurrentState = State.NotMatch;
 
 			ActionMessage msg = msgFactory.GetActionMessage(curUserID);
-			client.Send(403, msg);
+			client.Send(MsgCode.TimeUp, msg);
 		}
 
 		public void End()
@@ -365,7 +365,7 @@ namespace Client.Modules
 			fsm.CurrentState = State.WaitEnd;
 
 			ActionMessage msg = msgFactory.GetActionMessage(curUserID);
-			client.Send(404, msg);
+			client.Send(MsgCode.End, msg);
 		}
 
 		public bool IsConnected()
@@ -378,7 +378,7 @@ namespace Client.Modules
 			if (IsConnected())
 			{
 				EmptyMessage msg = msgFactory.GetEmptyMessage();
-				client.Send(101, msg);
+				client.Send(MsgCode.Ping, msg);
 			}
 		}
 
