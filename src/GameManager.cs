@@ -683,8 +683,7 @@ public class GameManager : Singleton<GameManager>
             return false;
         }
 
-        bool isMoveLegalInBoard = chess.IsCanCustomSet(type, owner, row, col);
-        if (!isMoveLegalInBoard)
+        if (!chess.IsCanCustomSet(type, owner, row, col))
         {
             return false;
         }
@@ -702,10 +701,10 @@ public class GameManager : Singleton<GameManager>
                 i = row + direction;
                 while (i >= 0 && i < ROWS)
                 {
-                    Entity eGrid = ePieces[i, col];
-                    if (eGrid != null)
+                    Entity ePiece = ePieces[i, col];
+                    if (ePiece != null)
                     {
-                        if (eGrid.type.type == ChessType.King && eGrid.type.player != owner)
+                        if (ePiece.type.type == ChessType.King && ePiece.type.player != owner)
                         {
                             return false;
                         }
@@ -729,8 +728,8 @@ public class GameManager : Singleton<GameManager>
                         {
                             continue;
                         }
-                        Entity eGrid = ePieces[i, col];
-                        if (eGrid != null && eGrid.type.player == owner && eGrid.type.type == ChessType.Soldier && !IsPassRiver(owner, i))
+                        Entity ePiece = ePieces[i, col];
+                        if (ePiece != null && ePiece.type.player == owner && ePiece.type.type == ChessType.Soldier && !IsPassRiver(owner, i))
                         {
                             return false;
                         }
@@ -759,10 +758,10 @@ public class GameManager : Singleton<GameManager>
                 {
                     return true;
                 }
-                Entity eGrid = ePieces[i, eKings[ChessPlayer.Black].grid.col];
-                if (eGrid != null)
+                Entity ePiece = ePieces[i, eKings[ChessPlayer.Black].grid.col];
+                if (ePiece != null)
                 {
-                    if (eGrid.grid.row != row0 || eGrid.grid.col != col0)
+                    if (ePiece.grid.row != row0 || ePiece.grid.col != col0)
                     {
                         return true;
                     }
@@ -955,15 +954,15 @@ public class GameManager : Singleton<GameManager>
         return countPiecesBlack[ChessType.King] + countPiecesRed[ChessType.King] == 2;
     }
 
-    bool UpdateSelectPiece(Entity ePiece, bool isHideIfExit = true)
+    bool UpdateSelectPiece(Entity ePiece, bool isHideIfSame = true)
     {
         if (selectPiece != null)
         {
             // Tapping the piece that is already selected only clears the selection when
-            // isHideIfExit is true.
+            // isHideIfSame is true.
             bool isSameGrid = (selectPiece.grid.row == ePiece.grid.row) && (selectPiece.grid.col == ePiece.grid.col);
             ClearCurrentSelect();
-            if (isSameGrid && isHideIfExit)
+            if (isSameGrid && isHideIfSame)
             {
                 return false; //hide selectPiece
             }
@@ -1285,15 +1284,15 @@ public class GameManager : Singleton<GameManager>
 
     #region Count time
 
-    private void StartCountTime(Player curPlayer)
+    private void StartCountTime(Player player)
     {
         // Without a player there is no clock to run.
-        if (curPlayer == null) return;
+        if (player == null) return;
         if (corCountTime != null)
         {
             StopCoroutine(corCountTime);
         }
-        corCountTime = StartCoroutine(IECountTimeThinking(curPlayer));
+        corCountTime = StartCoroutine(IECountTimeThinking(player));
     }
     private void StopCountTime()
     {
@@ -1303,25 +1302,24 @@ public class GameManager : Singleton<GameManager>
         }
     }
 
-    IEnumerator IECountTimeThinking(Player curPlayer)
+    IEnumerator IECountTimeThinking(Player player)
     {
         // Both bars are emptied at the start of every turn, so only the side to move ever shows
         // progress.
-        TimeString timeString = new TimeString(curPlayer.thinkTime);
-        Text txtTime = curPlayer.isWhite ? txtTimeWhite : txtTimeBlack;
+        TimeString timeString = new TimeString(player.thinkTime);
+        Text txtTime = player.isWhite ? txtTimeWhite : txtTimeBlack;
         imageTimeBlack.fillAmount = 0;
         imageTimeWhite.fillAmount = 0;
 
-        secondStartThink = curPlayer.thinkTime;
+        secondStartThink = player.thinkTime;
 
         // tempTime counts toward the next whole second; fThinkedTime counts the whole current turn
         // and drives the online time limit.
         float tempTime = 0;
         float fThinkedTime = 0;
-        // The loop runs until the field curPlayer passes to the other side; the parameter of the
-        // same name stays fixed on the player whose clock this is, so a turn change ends the
-        // coroutine.
-        while (this.curPlayer.isWhite == curPlayer.isWhite)
+        // The loop runs until the field curPlayer passes to the other side; player stays fixed on
+        // the one whose clock this is, so a turn change ends the coroutine.
+        while (curPlayer.isWhite == player.isWhite)
         {
             yield return 0;
             tempTime += Time.deltaTime;
@@ -1329,7 +1327,7 @@ public class GameManager : Singleton<GameManager>
 
             if (playMode == PlayMode.OnlinePVP)
             {
-                Image image = curPlayer.isWhite ? imageTimeWhite : imageTimeBlack;
+                Image image = player.isWhite ? imageTimeWhite : imageTimeBlack;
                 // The bar fills over maxThinkSeconds, e.g. 5 seconds into the turn with a limit of
                 // 10 gives a fill of 0.5.
                 image.fillAmount = fThinkedTime / maxThinkSeconds;
@@ -1339,13 +1337,13 @@ public class GameManager : Singleton<GameManager>
             // player's turns, not just this turn.
             if (tempTime >= 1)
             {
-                curPlayer.thinkTime++;
-                timeString.SetSeconds(curPlayer.thinkTime);
+                player.thinkTime++;
+                timeString.SetSeconds(player.thinkTime);
                 txtTime.text = timeString.GetString();
 
                 // Only the local side reports its own time running out; the opponent's clock is
                 // only shown here.
-                if (playMode == PlayMode.OnlinePVP && fThinkedTime >= maxThinkSeconds && curPlayer.isWhite == isControlWhite)
+                if (playMode == PlayMode.OnlinePVP && fThinkedTime >= maxThinkSeconds && player.isWhite == isControlWhite)
                 {
                     Singleton<OnlineGameManager>.Instance.TimeUp();
                     StopIfCould();
