@@ -28,8 +28,6 @@ namespace Systems {
 
 		private void CreateBoard(Entity e)
 		{
-			Pool pool = _pool;
-
 			int rows = e.board.rows;
 			int cols = e.board.cols;
 
@@ -75,19 +73,19 @@ namespace Systems {
                 e.AddBoardEntities(boards);
             }
 
-			float boardSzx2 = e.board.width / 2.0f;
-			float boardSzy2 = e.board.height / 2.0f;
+			float halfWidth = e.board.width / 2.0f;
+			float halfHeight = e.board.height / 2.0f;
 			for(int row = 0; row < rows; row++)
 			{
 				for(int col = 0; col < cols; col++)
 				{
                     // Positions are relative to the board centre, and row 0 is the top row. For
                     // example, width 7 with cols 8 puts col 0 at -3.5 and col 7 at 3.5.
-                    localPosition.x = col * gridSz.x - boardSzx2;
-                    localPosition.y = (rows - 1 - row) * gridSz.y - boardSzy2;
+                    localPosition.x = col * gridSz.x - halfWidth;
+                    localPosition.y = (rows - 1 - row) * gridSz.y - halfHeight;
 
 
-                    var grid = pool.CreateEntity();
+                    var grid = _pool.CreateEntity();
 
 					grid.AddGrid(row, col);
 

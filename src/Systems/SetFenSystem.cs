@@ -59,17 +59,15 @@ namespace Systems
                 else if (c >= 'A' && c <= 'Z')
                 {
                     // Uppercase letters place Red pieces, lowercase ones Black.
-                    var teamBlack = ChessPlayer.Red;
                     var type = CHAR_TO_PIECE(c);
-                    Factory.PieceFactory.CreatePiece(_pool, eBoard, row, col, type, teamBlack);
+                    Factory.PieceFactory.CreatePiece(_pool, eBoard, row, col, type, ChessPlayer.Red);
                     col++;
                 }
                 else if (c >= 'a' && c <= 'z')
                 {
-                    var teamBlack = ChessPlayer.Black;
                     // Shifts lowercase to uppercase so both sides share one lookup.
                     var type = CHAR_TO_PIECE((char)(c + 'A' - 'a'));
-                    Factory.PieceFactory.CreatePiece(_pool, eBoard, row, col, type, teamBlack);
+                    Factory.PieceFactory.CreatePiece(_pool, eBoard, row, col, type, ChessPlayer.Black);
                     col++;
                 }
                 i++;

@@ -19,12 +19,12 @@ namespace Systems {
                 {
                     spriteRenderer.sprite = e.sprite.data;
 
-                    BoxCollider2D col = e.view.controller.GetGameObject().GetComponent<BoxCollider2D>();
-                    if (col != null)
+                    BoxCollider2D boxCollider = e.view.controller.GetGameObject().GetComponent<BoxCollider2D>();
+                    if (boxCollider != null)
                     {
                         // The collider's size is local, as the sprite's own bounds are; the
                         // transform's scale applies to both.
-                        col.size = spriteRenderer.sprite.bounds.size;
+                        boxCollider.size = spriteRenderer.sprite.bounds.size;
                     }
                 }
 			}
