@@ -109,26 +109,26 @@ public class PuzzleScrollController : MonoBehaviour, IEnhancedScrollerDelegate
 		// Waits one frame so the scroller has laid out the reloaded cells before jumping.
 		yield return 0;
 		// Stays 0 when every puzzle in the group is solved, so the list then opens at the top.
-		int id = 0;
+		int index = 0;
 		for (int i = 0; i < _data.Count; ++i) {
 			if (!_data[i].isSolve) {
-				id = i;
+				index = i;
 				break;
 			}
 		}
-		puzzleScroller.JumpToDataIndex(id, 0, 0);
+		puzzleScroller.JumpToDataIndex(index, 0, 0);
 	}
 
-	private void SetPuzzlesGroup(int id) {
+	private void SetPuzzlesGroup(int groupId) {
 		// Only groups 1 to 5 exist; next and previous past either end are ignored and leave the
 		// current group shown.
-		if (id < 1 || id > 5) {
+		if (groupId < 1 || groupId > 5) {
 			return;
 		}
 		// Resetting scroll to the top before swapping data keeps the old offset from pointing past
 		// the new list.
 		puzzleScroller.JumpToDataIndex(0, 0, 0);
-		switch (id) {
+		switch (groupId) {
 			case 1: 
 				txtListHeader.text = "1000 thế cờ dễ";
 				_data = totalPuzzle.GetRange(0, 1000);
@@ -152,7 +152,7 @@ public class PuzzleScrollController : MonoBehaviour, IEnhancedScrollerDelegate
 				_data = totalPuzzle.GetRange(4000, 166);
 				break;
 		}
-		curGroupdId = id;
+		curGroupdId = groupId;
 		puzzleScroller.ReloadData();
 
 		StartCoroutine(JumpToFirstNotSolve());

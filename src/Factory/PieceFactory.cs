@@ -152,10 +152,10 @@ namespace Factory {
 			if(ePieces == null){
 				return;
 			}
-			int maxX = ePieces.GetLength (0);
-			int maxY = ePieces.GetLength (1);
-			for (int r = 0; r < maxX; r++) {
-				for (int c = 0; c < maxY; c++) {
+			int rows = ePieces.GetLength (0);
+			int cols = ePieces.GetLength (1);
+			for (int r = 0; r < rows; r++) {
+				for (int c = 0; c < cols; c++) {
 					Entity _ePiece = ePieces [r, c];
 					if(_ePiece != null){
 						_ePiece.ReplaceSprite(GetPieceSprite(_ePiece.type.type, _ePiece.type.player));
