@@ -282,7 +282,7 @@ namespace Host
 			return s;
 		}
 
-		/// <summary>The test screens of job 13: TestCipher with its keys, TestCMS with its log and buttons.</summary>
+		/// <summary>The test screens: TestCipher with its keys, TestCMS with its log and buttons.</summary>
 		public static HostScene BuildTest()
 		{
 			HostScene s = new HostScene();
@@ -344,7 +344,7 @@ namespace Host
 			return toggle;
 		}
 
-		/// <summary>A prefab of the board: sprite renderer, z as DESIGN.md sets it, a collider if touched.</summary>
+		/// <summary>A prefab of the board: sprite renderer, the given z, a collider if touched.</summary>
 		static GameObject Prefab(string name, string sprite, float z, bool collider)
 		{
 			GameObject go = Obj(name, null);

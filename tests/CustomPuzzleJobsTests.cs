@@ -46,7 +46,7 @@ namespace Tests
 			return o.Substring(i, end - i);
 		}
 
-		// Job 6: trays, drops under the rules, a bad drop goes back with the illegal sound, delete,
+		// Trays, drops under the rules, a bad drop goes back with the illegal sound, delete,
 		// play only with both kings, the game starts from the set position, Chơi lại replays it, share.
 		// Then: a second soldier on a file is refused; quitting a setup clears its trays; a king
 		// replaced by a drop counts no more; Undo against the computer takes back the pair.
@@ -129,7 +129,7 @@ namespace Tests
 			return list;
 		}
 
-		// Job 7 (the computer thinks up to 1.5 s, the end popup comes 1 s later; waits leave room for a loaded machine): the groups, clamped numbers, a win marks the puzzle solved (dimmed after a restart)
+		// Puzzles (the computer thinks up to 1.5 s, the end popup comes 1 s later; waits leave room for a loaded machine): the groups, clamped numbers, a win marks the puzzle solved (dimmed after a restart)
 		// and offers the next, the computer answers, undo takes back the pair, auto plays it out, a loss.
 		[Fact]
 		public void PuzzlesArePlayedAndSolvedOnesStayDimmed()

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests
 {
-	// Jobs 2-5 of JOBS.md through the host: two players, against the computer as red and as
+	// Games through the host: two players, against the computer as red and as
 	// black, and the AI level.
 	// Host runs are real-time games; one at a time keeps their waits true on a loaded machine.
 	[Collection("host")]
@@ -21,7 +21,7 @@ namespace Tests
 			return string.Empty;
 		}
 
-		// Job 2: marks for the side to move only; a move with its last-move marks; a capture with
+		// Marks for the side to move only; a move with its last-move marks; a capture with
 		// check sounds check; UndoPvP takes back one move each; a mate brings the winner's popup,
 		// Chơi lại replays; DrawGamePvP asks, then Hòa goes home.
 		[Fact]
@@ -53,7 +53,7 @@ namespace Tests
 			Assert.Contains("button PlayPvP: on", s[7]);
 		}
 
-		// Job 3: at level 5 the computer thinks a while: Undo is refused meanwhile, the answer
+		// At level 5 the computer thinks a while: Undo is refused meanwhile, the answer
 		// comes within the level's time, then Undo takes back the pair.
 		[Fact]
 		public void AgainstComputerAsRedAnswersAndUndoesThePair()
@@ -71,7 +71,7 @@ namespace Tests
 			Assert.Contains(Start, s[2]);
 		}
 
-		// Job 4: as black the board is flipped (black at the bottom), the computer opens; an Undo
+		// As black the board is flipped (black at the bottom), the computer opens; an Undo
 		// with no pair to take back leaves the opening, and the player's own pieces get marks.
 		[Fact]
 		public void AgainstComputerAsBlackFlipsAndComputerOpens()
@@ -90,7 +90,7 @@ namespace Tests
 			Assert.Contains("mark move 6,0", s[1]);
 		}
 
-		// Job 5: the level button cycles 1..5 and is shown; a change applies to the game in
+		// The level button cycles 1..5 and is shown; a change applies to the game in
 		// progress (depth 1 and depth 2 answer a3a4 differently); it is kept after a restart.
 		[Fact]
 		public void AiLevelCyclesAppliesToGameAndIsKept()

@@ -16,7 +16,7 @@ namespace Tests
 			return Regex.Matches(text, Regex.Escape(part)).Count;
 		}
 
-		// Job 8: two clients match (one flipped), red's first move reaches the other board, and A
+		// Two clients match (one flipped), red's first move reaches the other board, and A
 		// surrenders ("Thoát trận này?" -> Có): B is told. Then black mates a red player who had
 		// 1000 gold.
 		[Fact]
@@ -62,7 +62,7 @@ namespace Tests
 			}
 		}
 
-		// Job 10: account info of the guest; SMS and in-app refused (gold unchanged); ads +500 twice by
+		// Account info of the guest; SMS and in-app refused (gold unchanged); ads +500 twice by
 		// Unity Ads then by AdMob; share +500 three times, then the button is off; the gold is shown
 		// at home and in the store. Without the server a store button and PlayOnlinePvP bring "Lỗi
 		// kết nối"; under 1000 gold PlayOnlinePvP brings "Không đủ 1000 xu", whose Nạp xu opens the store.

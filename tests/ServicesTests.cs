@@ -81,7 +81,7 @@ namespace Tests
 			Assert.Equal(101, keptGuest.lastFbDay);
 		}
 
-		// Job 12's rule: what OnineDataManager is given for a guest outlives the start.
+		// What OnineDataManager is given for a guest outlives the start.
 		[Fact]
 		public void GuestGoldAndCountersGivenToOnlineDataAreKept()
 		{

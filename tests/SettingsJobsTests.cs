@@ -15,7 +15,7 @@ namespace Tests
 			return Regex.Matches(text, Regex.Escape(part)).Count;
 		}
 
-		// Job 9: in a game, music and sound off, AI level, piece set (pieces redrawn), board and
+		// In a game, music and sound off, AI level, piece set (pieces redrawn), board and
 		// avatar (sent to the server); a restart on the same --data keeps them all, silent from the
 		// start until music is switched back on at home.
 		[Fact]
@@ -53,7 +53,7 @@ namespace Tests
 			}
 		}
 
-		// Job 11: Escape asks "Đóng ứng dụng?"; no stays (a second Escape asks again), yes quits.
+		// Escape asks "Đóng ứng dụng?"; no stays (a second Escape asks again), yes quits.
 		[Fact]
 		public void BackKeyAsksThenQuitsOnlyOnYes()
 		{
@@ -68,7 +68,7 @@ namespace Tests
 			Assert.Equal(0, r.exitCode);
 		}
 
-		// Job 13: TestCipher's round trip; each TestCMS button reaches the carrier plugin, the SMS is refused.
+		// TestCipher's round trip; each TestCMS button reaches the carrier plugin, the SMS is refused.
 		[Fact]
 		public void TestScreensCipherAndCarrierPlugin()
 		{

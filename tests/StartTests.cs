@@ -6,7 +6,7 @@ namespace Tests
 	[Collection("host")]
 	public class StartTests
 	{
-		// Job 1: the preloader comes and goes, then the home screen with its buttons, the
+		// The preloader comes and goes, then the home screen with its buttons, the
 		// background music and a full-screen ad.
 		[Fact]
 		public void StartShowsPreloaderThenHome()
